@@ -52,10 +52,9 @@ namespace SqlServerStandIn
             if (database.Length == 0 || database.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0 || database.StartsWith("."))
                 throw new ArgumentException("Invalid database name '" + database + "'.");
             Database = database;
-            connection = new SqliteConnection("Data Source=" + Path.Combine(dataDir, database + ".sqlite") + ";Version=3");
-            connection.Open();
+            connection = new SqliteConnection("Data Source=" + Path.Combine(dataDir, database + ".sqlite") + ";Version=3;Journal Mode=WAL");
+            connection.Open(); // (Mono.Data.Sqlite sets the journal mode on every Open: "Delete" unless told, which blocks other sessions)
             Exec("PRAGMA busy_timeout = 30000");
-            Exec("PRAGMA journal_mode = WAL");
         }
 
         public string Database { get; private set; }

@@ -401,7 +401,7 @@ namespace SqlServerStandIn
                     w.Write((byte)8); w.Write((d.Date - Epoch).Days); w.Write(Math.Min(ticks, 300 * 86400 - 1));
                 }
             }
-            Send(false);
+            if (buffer.Length >= packetSize) Send(false);
         }
 
         void Done(byte token, ushort status, ushort command, long count)

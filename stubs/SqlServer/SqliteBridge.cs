@@ -17,9 +17,14 @@ namespace SqlServerStandIn
     {
         static readonly Regex DboQualifier = new Regex(@"\[dbo\]\.|\bdbo\.", RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
+        static readonly Regex SysCatalog = new Regex(@"\bsys\.(tables|views)\b", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+
         static readonly List<Func<string, string>> Rules = new List<Func<string, string>>
         {
             sql => DboQualifier.Replace(sql, ""),   // [dbo].[T] / dbo.T -> [T] / T
+            // ReportETLConfigure DB/Accessor.cs ObjectNames: "SELECT name FROM sys.tables" / "sys.views" (the report
+            // database's tables and views) -> the names from sqlite_master.
+            sql => SysCatalog.Replace(sql, m => "(SELECT name FROM sqlite_master WHERE type = '" + (m.Groups[1].Value.ToLowerInvariant() == "tables" ? "table" : "view") + "')"),
         };
 
         public static string Rewrite(string sql)

@@ -47,32 +47,52 @@ namespace SqlServerStandIn
             {
                 byte type, status;
                 byte[] message;
-                while ((message = ReadMessage(out type, out status)) != null)
+                bool open = true;
+                while (open && (message = ReadMessage(out type, out status)) != null)
                 {
                     if (Trace) Console.Error.WriteLine("[{0}] in type=0x{1:X2} status=0x{2:X2} {3}", spid, type, status, BitConverter.ToString(message));
                     if ((status & 0x08) != 0 && db != null && db.InTransaction) db.Rollback(); // RESETCONNECTION from a pooled client
-                    var r = new TdsReader(message);
-                    switch (type)
+                    try { open = Handle(type, new TdsReader(message)); }
+                    catch (Exception e) when (!IsDisconnect(e))
                     {
-                        case PacketPrelogin: Prelogin(); break;
-                        case PacketLogin: if (!Login(r)) return; break;
-                        case PacketBatch: Batch(r); break;
-                        case PacketRpc: Rpc(r); break;
-                        case PacketTransaction: TransactionRequest(r); break;
-                        case PacketAttention: Done(TokenDone, DoneAttention, 0, 0); break;
-                        default: Error(50000, 16, "Unsupported TDS packet type 0x" + type.ToString("X2") + "."); Done(TokenDone, DoneError, 0, 0); break;
+                        Error(50000, 16, "The SQL Server stand-in could not handle the request: " + e.Message);
+                        Done(TokenDone, DoneError, 0, 0);
                     }
                     Send(true);
                 }
             }
-            catch (IOException) { }
-            catch (SocketException) { }
-            catch (ObjectDisposedException) { }
+            catch (Exception e)
+            {
+                if (!IsDisconnect(e)) Console.Error.WriteLine("[{0}] session ended: {1}", spid, e);
+            }
             finally
             {
                 if (db != null) db.Dispose();
                 client.Close();
             }
+        }
+
+        static bool IsDisconnect(Exception e)
+        {
+            return e is IOException || e is SocketException || e is ObjectDisposedException;
+        }
+
+        /// <summary>Answers one request message into the buffer; false when the connection is to be closed.</summary>
+        bool Handle(byte type, TdsReader r)
+        {
+            if (db == null && (type == PacketBatch || type == PacketRpc || type == PacketTransaction))
+                throw new InvalidOperationException("Login required.");
+            switch (type)
+            {
+                case PacketPrelogin: Prelogin(); break;
+                case PacketLogin: return Login(r);
+                case PacketBatch: Batch(r); break;
+                case PacketRpc: Rpc(r); break;
+                case PacketTransaction: TransactionRequest(r); break;
+                case PacketAttention: Done(TokenDone, DoneAttention, 0, 0); break;
+                default: throw new NotSupportedException("TDS packet type 0x" + type.ToString("X2") + " is not supported.");
+            }
+            return true;
         }
 
         // ---- requests ----
@@ -99,12 +119,11 @@ namespace SqlServerStandIn
             byte[] m = r.Data;
             bool integrated = (m[25] & 0x80) != 0; // OptionFlags2.fIntSecurity
             int requestedPacketSize = BitConverter.ToInt32(m, 8);
-            string user = LoginString(m, 40), database = LoginString(m, 68);
+            string database = LoginString(m, 68);
             if (integrated)
             {
                 Error(18456, 14, "Login failed. Windows authentication (Integrated Security) is not supported by the SQL Server stand-in; use a SQL login.");
                 Done(TokenDone, DoneError, 0, 0);
-                Send(true);
                 return false;
             }
             if (database.Length == 0) database = "master";
@@ -113,7 +132,6 @@ namespace SqlServerStandIn
             {
                 Error(4060, 11, "Cannot open database \"" + database + "\" requested by the login. " + SqliteBridge.ErrorMessage(e));
                 Done(TokenDone, DoneError, 0, 0);
-                Send(true);
                 return false;
             }
             EnvChange(1, () => { BVarChar(database); BVarChar("master"); });
@@ -184,7 +202,6 @@ namespace SqlServerStandIn
             int request = r.UShort();
             try
             {
-                if (db == null) throw new InvalidOperationException("Not logged in.");
                 if (request == 5) { db.Begin(); TransactionEnvChange(8); }            // TM_BEGIN_XACT
                 else if (request == 7) { db.Commit(); TransactionEnvChange(9); }      // TM_COMMIT_XACT
                 else if (request == 8) { db.Rollback(); TransactionEnvChange(10); }   // TM_ROLLBACK_XACT
@@ -262,10 +279,10 @@ namespace SqlServerStandIn
                     int n = r.Byte();
                     if (n == 0) return null;
                     bool positive = r.Byte() == 1;
-                    decimal magnitude = 0, factor = 1;
-                    for (int i = 0; i < n - 1; i++, factor *= 256) magnitude += r.Byte() * factor;
-                    for (int i = 0; i < scale; i++) magnitude /= 10;
-                    return positive ? magnitude : -magnitude;
+                    var parts = new int[4];
+                    Buffer.BlockCopy(r.Bytes(n - 1), 0, parts, 0, n - 1); // little-endian magnitude of 4, 8, 12 or 16 bytes
+                    if (parts[3] != 0) throw new OverflowException("Decimal parameter out of the range of System.Decimal.");
+                    return new decimal(parts[0], parts[1], parts[2], !positive, (byte)scale);
                 }
                 case 0x28:                                                // DATE
                     return r.Byte() == 0 ? (object)null : Epoch0001(r.Bytes(3), 0);

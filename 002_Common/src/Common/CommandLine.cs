@@ -37,7 +37,7 @@ namespace Common
         /// <param name="value"></param>
         /// <remarks>
         /// 同じ名前のパラメーターは複数保存できる</remarks>
-        public void AddParam(string paramName, string value)
+        public void AddParam(string paramName, string value = null)
         {
             if (!_ParamMap.ContainsKey(paramName))
             {

@@ -3,7 +3,6 @@ namespace Common
     using ReportETLConfigure;
     using ReportETLConfigure.ETL;
     using ReportETLConfigure.LIB;
-    using ReportETLConfigure.WIZARD;
     using ReportPrinter.Arguments;
     using System;
     using System.Collections.Generic;
@@ -469,7 +468,7 @@ namespace Common
             }
             if (command.HasParam(Property.PARAM_REPORT_SERVER_DB_NAME)) { RDB.Name = command.GetValue(Property.PARAM_REPORT_SERVER_DB_NAME); }
             if (command.HasParam(Property.PARAM_REPORT_SERVER_DB_USER)) { RDB.User = command.GetValue(Property.PARAM_REPORT_SERVER_DB_USER); }
-            else if (command.HasParam(Property.PARAM_REPORT_SERVER_DB_USERPLAIN)) { RDB.User = command.GetValue(Property.PARAM_REPORT_SERVER_DB_USERPLAIN); }
+            else if (command.HasParam(Property.PARAM_REPORT_SERVER_DB_USERPLAIN)) { RDB.UserPlain = command.GetValue(Property.PARAM_REPORT_SERVER_DB_USERPLAIN); }
 
             if (command.HasParam(Property.PARAM_REPORT_SERVER_DB_PASS)) { RDB.Pass = command.GetValue(Property.PARAM_REPORT_SERVER_DB_PASS); }
             else if (command.HasParam(Property.PARAM_REPORT_SERVER_DB_PASSPLAIN)) { RDB.PassPlain = command.GetValue(Property.PARAM_REPORT_SERVER_DB_PASSPLAIN); }

@@ -3,7 +3,6 @@ namespace ReportPrinter.Arguments
     using Common;
     using ReportETLConfigure;
     using ReportETLConfigure.LIB;
-    using ReportETLConfigure.WIZARD;
     using ReportPrinter.Properties;
     using System;
     using System.Linq;

@@ -224,9 +224,9 @@ namespace ReportPrinter
             string ShortDate = string.Empty;
 
             {
-                //文字検索パターン   ^.*_(?<shortDate>[0-9]{6})$
-                string ptOutPath = @"^.*_(?<shortDate>[0-9]{6})$";
-                // OutPath must end in an underscore and exactly six digits, which become
+                //文字検索パターン   ^.*_(?<shortDate>[0-9]{6})(\([0-9]+\))?$
+                string ptOutPath = @"^.*_(?<shortDate>[0-9]{6})(\([0-9]+\))?$";
+                // OutPath must end in an underscore and six digits (and the wizard's "(n)"), which become
                 // history_shortdate: "D:\out\rep_123456" gives "123456". The base OutPath is
                 // checked, not the per-design name built in execute, and a mismatch throws before
                 // any parameter is set.

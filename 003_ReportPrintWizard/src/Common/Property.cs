@@ -418,7 +418,7 @@ namespace Common
             }
             else if (cms.HasParam(PARAM_REPORT_SERVER_DB_USERPLAIN))
             {
-                RDB.User = cms.GetValue(PARAM_REPORT_SERVER_DB_USERPLAIN);
+                RDB.UserPlain = cms.GetValue(PARAM_REPORT_SERVER_DB_USERPLAIN);
             }
             if (cms.HasParam(PARAM_REPORT_SERVER_DB_PASS))
             {

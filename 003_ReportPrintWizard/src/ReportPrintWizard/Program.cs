@@ -145,6 +145,7 @@ namespace ReportPrintWizard
                         {
                             frmMain.Prop = prop;
                             Application.Run(frmMain);
+                            ret = frmMain.Result;
                         }
                     }
                     catch (Exception e)

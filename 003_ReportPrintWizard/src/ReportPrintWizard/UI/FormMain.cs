@@ -17,6 +17,10 @@ namespace ReportPrintWizard.UI
         /// パラメータの情報を保持するプロパティ
         /// </summary>
         public WizardProperty Prop { get; set; }
+        /// <summary>
+        /// シーケンスの終了コード
+        /// </summary>
+        public int Result { get; private set; }
 
         /// <summary>
         /// コンストラクタ
@@ -47,7 +51,7 @@ namespace ReportPrintWizard.UI
             try
             {
                 seq.SetProperty(Prop);
-                seq.Execute();
+                Result = seq.Execute();
             }
             catch (Exception ex)
             {

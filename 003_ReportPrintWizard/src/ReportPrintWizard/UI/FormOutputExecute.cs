@@ -172,10 +172,10 @@ namespace ReportPrintWizard.UI
             buttonAbort.Enabled = false;
             buttonEnd.Enabled = true;
 
-            string label = Properties.Resources.MsgOutputCompleted;
+            string label = string.Format( Properties.Resources.MsgOutputCompleted, progressBarProgress.Value );
             // The aborted message replaces the completed one whenever the thread was aborted,
             // whatever the exit code.
-            if( thread.IsThreadAbort ) label = Properties.Resources.MsgOutputAborted;
+            if( thread.IsThreadAbort ) label = string.Format( Properties.Resources.MsgOutputAborted, progressBarProgress.Value, progressBarProgress.Maximum );
 
             labelProgress.Text = label;
         }
@@ -238,8 +238,15 @@ namespace ReportPrintWizard.UI
                 if ( checkBoxProgressOpenExplorer.Visible &&
                      checkBoxProgressOpenExplorer.Checked )
                 {
-                    // 出力フォルダを開く
-                    System.Diagnostics.Process.Start( Prop.OutPath );
+                    // 出力フォルダを開く (no file manager to open it with, e.g. under Mono without xdg-open: the message is shown)
+                    try
+                    {
+                        System.Diagnostics.Process.Start( Prop.OutPath );
+                    }
+                    catch( Exception ex )
+                    {
+                        MessageBox.Show( this, ex.Message, Properties.Resources.Type_Error, MessageBoxButtons.OK, MessageBoxIcon.Error );
+                    }
                 }
             }
         }

@@ -168,7 +168,7 @@ namespace ReportPrintWizard.UI
             List<BomInstanceDATA> getInst = new List<BomInstanceDATA>();
             // If the call returns false, _iids is not cleared and the previous contents are shown
             // again.
-            if (Method(this.TermId, out getInst))
+            if (Method(this.TermId, ref getInst))
             {
                 _iids.Clear();
                 foreach (BomInstanceDATA r in getInst)

@@ -136,7 +136,7 @@ namespace ReportPrintWizard.UI
             this.comboBoxTermStart.Items.Clear();
             this.labelTermEnd.Text = string.Empty;
             List<ReportETLConfigure.DB.TermDATA> terms = new List<ReportETLConfigure.DB.TermDATA>();
-            if (this.Method(out terms))
+            if (this.Method(ref terms))
             {
                 // 取得できた
                 foreach (var term in terms)
@@ -198,7 +198,7 @@ namespace ReportPrintWizard.UI
             int index = this.comboBoxTermYears.SelectedIndex;
             string str = this.comboBoxTermYears.Items[index].ToString();
             int year = 0;
-            if (ReportETLConfigure.LIB.Extentions.ToInt(str, out year))
+            if (ReportETLConfigure.LIB.Extentions.ToInt(str, ref year))
             {
                 // Picks the first term of that year in dictionary order. Its start date becomes
                 // the default.

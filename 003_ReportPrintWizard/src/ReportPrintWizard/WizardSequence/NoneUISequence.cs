@@ -10,16 +10,11 @@ using Wizard.Connection;
 using ReportETLConfigure;
 using ReportETLConfigure.DB;
 using ReportETLConfigure.Log;
-using ReportETLConfigure.Trace;
 
-using ReportPrintWizard.ComponentModels;
-using ReportPrintWizard.ComponentModels.BL;
-using ReportPrintWizard.ComponentModels.SP;
 using ReportPrintWizard.Threading;
 
 using ReportPrintWizard.UI;
 
-using ReportPrintWizard.Wizard;
 
 namespace ReportPrintWizard.WizardSequence
 {
@@ -62,7 +57,7 @@ namespace ReportPrintWizard.WizardSequence
             string message = string.Empty;
             // When the database settings are rejected, Validation returns false without trying to
             // connect.
-            if (WizardSeqAction.IsEnableDbInfo(Prop.RDB, out message))
+            if (WizardSeqAction.IsEnableDbInfo(Prop.RDB, ref message))
             {
                 // A missing delegate means the runner ignored TryCon, so this fails loudly rather
                 // than reporting a plain validation failure.
@@ -129,7 +124,7 @@ namespace ReportPrintWizard.WizardSequence
 
             if (null != Prop)
             {
-                result = Method(out list);
+                result = Method(ref list);
                 if (result)
                 {
                     Logger.Instance.Debug("TermData:" + list.Count.ToString());
@@ -244,13 +239,13 @@ namespace ReportPrintWizard.WizardSequence
                 List<SystemBasicInfo> basiclist = new List<SystemBasicInfo>();
                 // The result is not checked, so when the system info lookup fails, names simply
                 // fall back to the instance name.
-                if (BasicMethod(term, out basiclist, true))
+                if (BasicMethod(term, ref basiclist, true))
                 {
                 }
 
                 int tid = Prop.HistoryId;
                 List<BomInstanceDATA> list = new List<BomInstanceDATA>();
-                result = Method(tid, out list);
+                result = Method(tid, ref list);
                 
                 if (result)
                 {
@@ -541,7 +536,11 @@ namespace ReportPrintWizard.WizardSequence
 
             try
             {
-                th.Run();
+                // 0 when every ReportPrinter succeeded, 2 once any of them did not.
+                if (!th.Run().Equals(Program.EXE_RETURN_SUCCESS))
+                {
+                    throw new InvalidOperationException("PrintThread");
+                }
             }
             catch(Exception e)
             {

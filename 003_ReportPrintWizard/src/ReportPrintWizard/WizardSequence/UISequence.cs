@@ -5,13 +5,11 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using ReportETLConfigure.Log;
+using ReportETLConfigure;
 using ReportETLConfigure.DB;
 
 using ReportPrintWizard.Arguments;
 using ReportPrintWizard.UI;
-using ReportPrintWizard.ComponentModels;
-using ReportPrintWizard.ComponentModels.BL;
-using ReportPrintWizard.ComponentModels.SP;
 
 using Wizard.Connection.PrintWizard;
 namespace ReportPrintWizard.WizardSequence

@@ -2,6 +2,7 @@ using ReportETLConfigure.DB;
 using ReportETLConfigure.ETL;
 using ReportETLConfigure.Log;
 using System;
+using System.Collections.Generic;
 
 namespace Wizard.Connection
 {
@@ -62,6 +63,27 @@ namespace Wizard.Connection
             }
         }
 
+        /// <summary>
+        /// アーカイブの監視項目名の一覧を取得します。失敗はLastErrorMsgの例外になります。
+        /// </summary>
+        public bool DbGetMonitorItemList(ref List<string> items)
+        {
+            bool ret = false;
+            try
+            {
+                ret = archiveDB.GetMonitorItemList(ref items);
+                if (!ret)
+                {
+                    throw new InvalidOperationException(archiveDB.LastErrorMsg);
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Instance.Exception(ex.Message);
+                throw;
+            }
+            return ret;
+        }
 
         /// <summary>
         /// An accessor that is already open is reused as is. Otherwise a new Bom6Archive replaces

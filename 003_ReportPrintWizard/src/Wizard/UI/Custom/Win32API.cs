@@ -5,6 +5,7 @@ namespace Wizard.UI.Custom
 {
     public class Win32API
     {
+        public const int LVM_GETHEADER = 0x1000 + 31;
         /// <summary>
         /// GetActiveWindow (user32)
         /// </summary>

@@ -1,0 +1,354 @@
+// Tests of ReportPrintWizard (003): the silent run through the program's Main (started as a child
+// process, as a scheduler starts it), the wizard's screens through MainUI with the real forms, and
+// the rules both rest on. The report database is served by SqlServerStandIn and filled through the
+// library's Bom6Report as ReportETL fills it; tests/bin is the install location.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using ReportETLConfigure.DB;
+using ReportETLConfigure.ETL;
+using ReportPrintWizard.Arguments;
+using ReportPrintWizard.UI;
+using ReportPrintWizard.WizardSequence;
+using Xunit;
+
+namespace ReportPrintWizard.Tests
+{
+    public sealed class ReportDbFixture : IDisposable
+    {
+        public static readonly string Bin = Path.GetDirectoryName(typeof(ReportDbFixture).Assembly.Location);
+        public static readonly string ConfRoot = Path.Combine(Bin, "BFD", "BOMW6", "PR");
+        public static readonly string ErrorLog = Path.Combine(ConfRoot, "Logs", "ReportPrintWizard_Error.log");
+        readonly Process server;
+        readonly string dataDir = Path.Combine(Path.GetTempPath(), "rpw-db-" + Guid.NewGuid().ToString("N"));
+
+        public ReportDbFixture()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            server = Process.Start(new ProcessStartInfo("mono", "SqlServerStandIn.exe --port " + Port + " --data \"" + dataDir + "\"")
+            {
+                WorkingDirectory = Bin,
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+            });
+            string line;
+            while ((line = server.StandardOutput.ReadLine()) != null && !line.StartsWith("listening on ")) { }
+
+            // Two terms as ReportETL leaves them: the older one with three instances, two of whose
+            // names give the same file name, the newer one with a single instance.
+            var con = new DbConnectInfo("Bom6Report") { Server = Server, Name = "Report", UserPlain = "sa", PassPlain = "x", IsEnable = true };
+            var ra = new Bom6Report(DateTime.Now, con);
+            Assert.True(ra.Open(true), ra.LastErrorMsg);
+            OldTerm = AddTerm(ra, new DateTime(2026, 1, 1), new BomInstanceDATA(11, @"HOST\SQL 01", "HOST", "SQL"),
+                new BomInstanceDATA(12, "HOST SQL 01", "HOST2", "SQL"), new BomInstanceDATA(13, "WEB01", "WEB", "IIS"));
+            NewTerm = AddTerm(ra, new DateTime(2026, 2, 1), new BomInstanceDATA(11, @"HOST\SQL 01", "HOST", "SQL"));
+            ra.Close(true);
+            ra.Dispose();
+        }
+
+        public int Port { get; private set; }
+        public string Server { get { return "127.0.0.1," + Port; } }
+        public int OldTerm { get; private set; }
+        public int NewTerm { get; private set; }
+
+        static int AddTerm(Bom6Report ra, DateTime start, params BomInstanceDATA[] instances)
+        {
+            int id = ra.SetTermData(new TermDATA { StartDate = start, EndDate = start.AddMonths(1).AddSeconds(-1) });
+            ra.SetBomInstances(id, instances.ToList());
+            string table = Bom6Report.InventoryTableOf(start);
+            Assert.True(ra.CreateInventoryTable(start, table), ra.LastErrorMsg);
+            var inventory = instances.ToDictionary(r => r.InstanceId, r =>
+            {
+                var values = new object[InventoryDATA.Columns.Length];
+                values[0] = r.InstanceId;
+                values[1] = start.AddDays(1);
+                values[2] = r.InstanceName;
+                values[5] = r.HostName;
+                return new List<InventoryDATA> { new InventoryDATA(values) };
+            });
+            Assert.True(ra.SetInventory(start, table, ref inventory), ra.LastErrorMsg);
+            return id;
+        }
+
+        /// <summary>No configuration file (null) or one with the evaluation licence activated that many days ago.</summary>
+        public static void Licence(int? activatedDaysAgo)
+        {
+            File.Delete(Path.Combine(ConfRoot, "ReportETL.xml"));
+            File.Delete(Path.Combine(ConfRoot, "Wizard", "ReportPrintWizard.xml"));
+            File.Delete(ErrorLog);
+            if (activatedDaysAgo.HasValue)
+            {
+                File.WriteAllText(Path.Combine(ConfRoot, "ReportETL.xml"), new XElement("ReportETL", new XElement("Licenses",
+                    new XElement("License", new XAttribute("Key", "TRY"), new XAttribute("Active", true),
+                        new XAttribute("Activated", DateTime.Today.AddDays(-activatedDaysAgo.Value).ToString("yyyy-MM-dd"))))).ToString());
+            }
+        }
+
+        /// <summary>Runs ReportPrintWizard.exe -s with the report database's arguments and the given ones.</summary>
+        public int Silent(string args)
+        {
+            string all = "-s -frx:Sample.frx -m:pdf -rsn:" + Server + " -rsdn:Report -rsdup:sa -rsdpp:x " + args;
+            using (var p = Process.Start(new ProcessStartInfo("mono", "ReportPrintWizard.exe " + all) { WorkingDirectory = Bin, UseShellExecute = false }))
+            {
+                Assert.True(p.WaitForExit(180000));
+                return p.ExitCode;
+            }
+        }
+
+        static readonly List<string> outDirs = new List<string>();
+
+        public static string NewOutDir()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "rpw-out-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            outDirs.Add(dir);
+            return dir;
+        }
+
+        public static string[] Files(string dir)
+        {
+            return Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(r => r, StringComparer.Ordinal).ToArray();
+        }
+
+        public void Dispose()
+        {
+            Licence(null);
+            if (!server.HasExited) server.Kill();
+            server.WaitForExit();
+            foreach (string dir in outDirs.Concat(new[] { dataDir }))
+            {
+                try { Directory.Delete(dir, true); } catch (IOException) { }
+            }
+        }
+    }
+
+    public class ReportPrintWizardTests : IClassFixture<ReportDbFixture>
+    {
+        readonly ReportDbFixture db;
+
+        public ReportPrintWizardTests(ReportDbFixture db)
+        {
+            this.db = db;
+        }
+
+        [Fact]
+        public void SilentRunPrintsEveryInstanceOfTheOldestTermAndNumbersRepeats()
+        {
+            ReportDbFixture.Licence(null);
+            string outDir = ReportDbFixture.NewOutDir();
+
+            Assert.Equal(0, db.Silent("-l:TRY -hid:-1 -iid:-1 -out:" + outDir));
+            // <instance>_<yyyyMM>: '\' and ' ' become '_', and the second "HOST_SQL_01" is numbered.
+            Assert.Equal(new[] { "HOST_SQL_01_202601(2)_Sample.pdf", "HOST_SQL_01_202601_Sample.pdf", "WEB01_202601_Sample.pdf" },
+                ReportDbFixture.Files(outDir));
+            string web = File.ReadAllText(Path.Combine(outDir, "WEB01_202601_Sample.pdf"));
+            Assert.Contains("Instance: 13", web);
+            Assert.Contains("History: " + db.OldTerm, web);
+            // The first run activated the evaluation licence.
+            var licence = XElement.Load(Path.Combine(ReportDbFixture.ConfRoot, "ReportETL.xml")).Descendants("License").Single();
+            Assert.Equal("TRY", (string)licence.Attribute("Key"));
+            Assert.Equal(DateTime.Today.ToString("yyyy-MM-dd"), (string)licence.Attribute("Activated"));
+            Assert.False(File.Exists(ReportDbFixture.ErrorLog));
+
+            // Again: existing names are not overwritten but numbered.
+            Assert.Equal(0, db.Silent("-l:TRY -hid:-1 -iid:-1 -out:" + outDir));
+            Assert.Contains("WEB01_202601(2)_Sample.pdf", ReportDbFixture.Files(outDir));
+            Assert.Equal(6, ReportDbFixture.Files(outDir).Length);
+
+            // One instance of a chosen term.
+            string one = ReportDbFixture.NewOutDir();
+            Assert.Equal(0, db.Silent("-l:TRY -hid:" + db.NewTerm + " -iid:11 -out:" + one));
+            Assert.Equal(new[] { "HOST_SQL_01_202602_Sample.pdf" }, ReportDbFixture.Files(one));
+            Assert.Contains("History: " + db.NewTerm, File.ReadAllText(Path.Combine(one, "HOST_SQL_01_202602_Sample.pdf")));
+        }
+
+        [Fact]
+        public void SilentRunFailuresExitWithTwoAndKeepTheErrorLog()
+        {
+            string outDir = ReportDbFixture.NewOutDir();
+
+            // A term that does not exist.
+            ReportDbFixture.Licence(0);
+            Assert.Equal(2, db.Silent("-l:TRY -hid:9999 -iid:-1 -out:" + outDir));
+            Assert.Contains("設定データベースから出力データが見つかりませんでした。", File.ReadAllText(ReportDbFixture.ErrorLog));
+
+            // A key other than the evaluation key.
+            ReportDbFixture.Licence(0);
+            Assert.Equal(2, db.Silent("-l:ABCDE -hid:-1 -iid:-1 -out:" + outDir));
+            Assert.Contains("ライセンスキーが不正です。", File.ReadAllText(ReportDbFixture.ErrorLog));
+
+            // The evaluation period is over.
+            ReportDbFixture.Licence(31);
+            Assert.Equal(2, db.Silent("-l:TRY -hid:-1 -iid:-1 -out:" + outDir));
+            Assert.Empty(Directory.GetFiles(outDir));
+
+            // A printer that fails for every instance: PrintThread gathers each failure into the log.
+            ReportDbFixture.Licence(0);
+            string bad = Path.Combine(ReportDbFixture.ConfRoot, "Designer", "NoParameters.frx");
+            File.WriteAllText(bad, "<?xml version=\"1.0\" encoding=\"utf-8\"?><Report><ReportPage Name=\"Page1\"/></Report>");
+            try
+            {
+                Assert.Equal(2, db.Silent("-l:TRY -hid:-1 -iid:-1 -frx:NoParameters.frx -out:" + outDir));
+            }
+            finally
+            {
+                File.Delete(bad);
+            }
+            string log = File.ReadAllText(ReportDbFixture.ErrorLog);
+            Assert.Equal(3, log.Split('\n').Count(r => r.Contains("ERROR\t[×:")));
+        }
+
+        [Fact]
+        public void WizardPropertyParsesTheArguments()
+        {
+            ReportDbFixture.Licence(0);
+            var prop = new WizardProperty();
+            Assert.True(prop.ParseArgument(new[] { "-s", "-l:TRY", "-hid:3", "-iid:7", "-iid:5", "-frx:Sample.frx", "-out:/tmp/x",
+                "-m:excelx", "-rsn:srv", "-rsdn:Report", "-rsdup:user", "-rsdpp:secret" }));
+            Assert.Equal(new[] { 7, 5 }, prop.InstanceSetupIds.Keys.ToArray());
+            Assert.Equal(Common.Property.OUTPUTMODE.EXCELX, prop.Mode);
+            Assert.Equal("user", prop.RDB.UserPlain);
+            Assert.Equal("secret", prop.RDB.PassPlain);
+            Assert.True(prop.RDB.IsEnable);
+
+            // -1 selects every instance; an unknown format and a missing design are errors when silent.
+            prop = new WizardProperty();
+            Assert.False(prop.ParseArgument(new[] { "-s", "-l:TRY", "-hid:3", "-iid:4", "-iid:-1", "-frx:None.frx", "-out:/tmp/x", "-m:doc" }));
+            Assert.True(prop.InstanceAll);
+            Assert.Empty(prop.InstanceSetupIds);
+            Assert.Equal(new[] { "frx", "m" }, prop.ErrorMessages.Keys.OrderBy(r => r).ToArray());
+
+            // Without -s the wizard starts whatever the arguments say.
+            Assert.True(new WizardProperty().ParseArgument(new[] { "-m:doc" }));
+        }
+
+        [Fact]
+        public void FileNameComparerNumbersOnceAndMatchesByPrefix()
+        {
+            var eq = new FileNameComparer();
+            Assert.Equal("rep_020525(21)", eq.SetNo("rep_020525(20)", 21));
+            Assert.Equal("rep_020525(2)", eq.SetNo("rep_020525", 2));
+            var names = new List<string> { "rep_020525_Sample.pdf" };
+            Assert.Contains("rep_020525.pdf", names, eq);
+            Assert.DoesNotContain("rep_020525(2).pdf", names, eq);
+            Assert.DoesNotContain("rep_020525.xlsx", names, eq);
+        }
+
+        [Fact]
+        public void WizardScreensLeadFromLicenceToPrintedReports()
+        {
+            ReportDbFixture.Licence(null);
+            string outDir = ReportDbFixture.NewOutDir();
+            var seen = new List<string>();
+            var sorted = new List<string>();
+            string terms = null, done = null, version = null;
+            int result = int.MinValue;
+            Exception error = null;
+
+            var ui = new Thread(() =>
+            {
+                try
+                {
+                    var prop = new WizardProperty();
+                    prop.ParseArgument(new string[0]);
+                    // The design chosen on an earlier start (a tree check by hand cannot be driven).
+                    prop.FrxPaths.Add(Path.Combine(prop.DesignDir, "Sample.frx"));
+                    using (var main = new FormMain(false) { Prop = prop })
+                    {
+                        Form acted = null;
+                        int instanceVisits = 0;
+                        var timer = new System.Windows.Forms.Timer { Interval = 300 };
+                        timer.Tick += (s, e) =>
+                        {
+                            if (acted != null && acted.Visible && !(acted is FormOutputExecute)) return;
+                            Form f = Application.OpenForms.Cast<Form>().LastOrDefault(r => r.Visible && !(r is FormMain));
+                            if (f == null) return;
+                            if (f != acted) seen.Add(f.GetType().Name);
+                            acted = f;
+                            Func<string, Control> c = name => f.Controls.Find(name, true).Single();
+                            if (f is FormSelectReportDB)
+                            {
+                                version = c("labelVersion").Text + " " + c("labelExpirationDate").Text;
+                                c("textBoxServer").Text = db.Server;
+                                c("textBoxDBName").Text = "Report";
+                                c("textBoxUser").Text = "sa";
+                                c("textBoxPassword").Text = "x";
+                            }
+                            else if (f is FormSelectReportOutputInfo)
+                            {
+                                terms = string.Join(",", ((ComboBox)c("comboBoxTermYears")).Items.Cast<object>()) + "|" + ((ComboBox)c("comboBoxTermStart")).Items.Count;
+                                c("textBoxOutputFolder").Text = outDir;
+                            }
+                            else if (f is FormSelectReportInstance && ++instanceVisits == 1)
+                            {
+                                ((Button)c("buttonPrev")).PerformClick();
+                                return;
+                            }
+                            else if (f is FormSelectReportInstance)
+                            {
+                                var list = (ListView)c("listViewSelectInstance");
+                                MethodInfo columnClick = typeof(ListView).GetMethod("OnColumnClick", BindingFlags.NonPublic | BindingFlags.Instance);
+                                columnClick.Invoke(list, new object[] { new ColumnClickEventArgs(2) });
+                                columnClick.Invoke(list, new object[] { new ColumnClickEventArgs(2) });
+                                sorted.AddRange(list.Items.Cast<ListViewItem>().Select(r => r.SubItems[2].Text));
+                                foreach (ListViewItem item in list.Items) item.Checked = true;
+                            }
+                            else if (f is FormOutputExecute)
+                            {
+                                if (!c("buttonEnd").Enabled) return;
+                                var bar = (ProgressBar)c("progressBarProgress");
+                                done = bar.Value + "/" + bar.Maximum + " " + c("labelProgress").Text;
+                                ((CheckBox)c("checkBoxProgressOpenExplorer")).Checked = false;
+                                ((Button)c("buttonEnd")).PerformClick();
+                                return;
+                            }
+                            ((Button)c("buttonNext")).PerformClick();
+                        };
+                        timer.Start();
+                        Application.Run(main);
+                        timer.Stop();
+                        result = main.Result;
+                    }
+                }
+                catch (Exception e)
+                {
+                    error = e;
+                }
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            Assert.True(ui.Join(TimeSpan.FromMinutes(3)), string.Join(" > ", seen));
+            Assert.Null(error);
+            Assert.Equal(0, result);
+            Assert.Equal(new[] { "FormWelcome", "FormChkLicense", "FormSelectReportDB", "FormSelectReportOutputInfo", "FormSelectReportInstance",
+                "FormSelectReportOutputInfo", "FormSelectReportInstance", "FormSelectReportSheets", "FormSelectDesignDataSource",
+                "FormOutputInfoConfirm", "FormOutputExecute" }, seen);
+            Assert.Equal("2026|2", terms);
+            Assert.Equal(new[] { "SQL", "SQL", "IIS" }, sorted);
+            Assert.Equal("3/3 3 帳票の出力が完了しました。", done);
+            // The empty licence key activated the evaluation licence.
+            Assert.EndsWith("評価版 有効期限:" + DateTime.Today.AddDays(30).ToString("yyyy/MM/dd"), version);
+            Assert.Equal(new[] { "HOST_SQL_01_202601(2)_Sample.pdf", "HOST_SQL_01_202601_Sample.pdf", "WEB01_202601_Sample.pdf" },
+                ReportDbFixture.Files(outDir));
+
+            // A second start begins with the choices saved on the confirmation screen.
+            var again = new WizardProperty();
+            Assert.Equal(outDir, again.OutPath);
+            Assert.Equal("Sample.frx", Path.GetFileName(again.FrxPaths.Single()));
+            Assert.True(again.InstanceAll);
+            Assert.Equal(db.Server, again.RDB.Server);
+        }
+    }
+}

@@ -5,8 +5,6 @@ using System.Diagnostics;
 using ReportSetting.WizardSequence;
 using ReportETLConfigure.Log;
 using ReportETLConfigure.LIB;
-using ReportETLConfigure.UI;
-using ReportETLConfigure.UI.Language;
 using Common;
 using ReportSetting.Configure;
 
@@ -49,6 +47,11 @@ namespace ReportSetting.UI
         public ConfigureProperty Prop { get; set; }
 
         /// <summary>
+        /// ウィザードの実行結果(0:正常終了　-1:異常終了)
+        /// </summary>
+        public int Result { get; private set; } = -1;
+
+        /// <summary>
         /// 処理を実行します。
         /// </summary>
         private void Execute()
@@ -57,7 +60,7 @@ namespace ReportSetting.UI
             try
             {
                 wizard.SetProperty(Prop);
-                wizard.Execute();
+                Result = wizard.Execute();
             }
             catch (Exception ex)
             {

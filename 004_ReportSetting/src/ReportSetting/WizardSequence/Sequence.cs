@@ -324,12 +324,12 @@ namespace ReportSetting.WizardSequence
         /// <summary>
         /// アーカイブDBとの接続を管理します
         /// </summary>
-        private ReportSetting.Wizard.Connection.ArchiveDBConnection adb = null;
+        private Wizard.Connection.ArchiveDBConnection adb = null;
 
         /// <summary>
         /// レポートDBとの接続を管理します
         /// </summary>
-        private ReportSetting.Wizard.Connection.ReportDBConnection rdb = null;
+        private Wizard.Connection.ReportDBConnection rdb = null;
 
         /// <summary>
         /// フォームを取得・設定します

@@ -11,7 +11,7 @@ rc=0
 rm -f tests/bin/*.Results.xml
 for dll in tests/bin/*.Tests.dll; do
   xml=${dll%.dll}.Results.xml
-  xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" "$dll" -noshadow -parallel none -xml "$xml" || rc=1
+  timeout 900 xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" "$dll" -noshadow -parallel none -xml "$xml" || rc=1
   [ -f "$xml" ] || { echo "$dll: no result"; rc=1; crashed=1; }
 done
 sum() { cat tests/bin/*.Results.xml 2>/dev/null | grep -o "<assembly [^>]*" | grep -o " $1=\"[0-9]*\"" | tr -dc '0-9\n' | awk '{s+=$1} END {print s+0}'; }

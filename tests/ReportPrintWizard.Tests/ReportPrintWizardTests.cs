@@ -307,8 +307,8 @@ namespace ReportPrintWizard.Tests
                             }
                             else if (f is FormOutputExecute)
                             {
-                                if (!c("buttonEnd").Enabled) return;
                                 var bar = (ProgressBar)c("progressBarProgress");
+                                if (!c("buttonEnd").Enabled || bar.Value < bar.Maximum) return;
                                 done = bar.Value + "/" + bar.Maximum + " " + c("labelProgress").Text;
                                 ((CheckBox)c("checkBoxProgressOpenExplorer")).Checked = false;
                                 ((Button)c("buttonEnd")).PerformClick();
@@ -349,6 +349,160 @@ namespace ReportPrintWizard.Tests
             Assert.Equal("Sample.frx", Path.GetFileName(again.FrxPaths.Single()));
             Assert.True(again.InstanceAll);
             Assert.Equal(db.Server, again.RDB.Server);
+        }
+
+
+
+
+        const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+        static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, Private).GetValue(o);
+        static void Raise(object c, string on, EventArgs e) => c.GetType().GetMethod(on, Private, null, new[] { e.GetType() }, null).Invoke(c, new object[] { e });
+
+        // Runs a step on an STA thread as MainUI does, once per script (acting on the shown form before Next).
+        static WizardProperty RunStep(Func<UISequence> create, Action<WizardProperty> init, params Action<Form>[] scripts)
+        {
+            ReportDbFixture.Licence(0);
+            var prop = new WizardProperty();
+            init(prop);
+            Exception error = null;
+            var t = new Thread(() =>
+            {
+                UISequence ui = create();
+                int i = 0;
+                ui.Fm.Shown += (s, e) => ui.Fm.BeginInvoke((Action)(() =>
+                {
+                    try { scripts[i++](ui.Fm); } catch (Exception x) { error = x; }
+                    Field<Button>(ui.Fm, error == null ? "buttonNext" : "buttonPrev").PerformClick();
+                }));
+                foreach (var script in scripts)
+                {
+                    ui.SetProperty(prop, System.Drawing.Point.Empty, true);
+                    ui.Run();
+                }
+            }) { IsBackground = true };
+            t.SetApartmentState(ApartmentState.STA);
+            t.Start();
+            Assert.True(t.Join(TimeSpan.FromMinutes(1)));
+            Assert.Null(error);
+            return prop;
+        }
+
+        [Fact]
+        public void PeriodScreenOffersTermsByYearAndStartDateAndHandsOnTheChosenTerm()
+        {
+            var terms = new[] { new DateTime(2025, 12, 1), new DateTime(2026, 1, 1), new DateTime(2026, 2, 1), new DateTime(2025, 11, 1, 6, 0, 0) }
+                .Select((d, i) => new TermDATA { TermId = i + 4, StartDate = d, EndDate = d.Date.AddMonths(1).AddSeconds(-1) }).ToList();
+            var shown = new List<string>();
+            Action<Form, string, int> choose = (f, combo, index) =>
+            {
+                ComboBox c = Field<ComboBox>(f, "comboBoxTerm" + combo), years = Field<ComboBox>(f, "comboBoxTermYears"), starts = Field<ComboBox>(f, "comboBoxTermStart");
+                if (index >= 0) { c.SelectedIndex = index; Raise(c, "OnSelectionChangeCommitted", EventArgs.Empty); }
+                shown.Add(string.Join(",", years.Items.Cast<object>()) + " " + years.SelectedItem + " " + string.Join(",", starts.Items.Cast<DateTime>()
+                    .Select(r => r.ToString("MMdd"))) + " " + starts.SelectedIndex + " " + Field<Label>(f, "labelTermEnd").Text);
+            };
+            var prop = RunStep(() =>
+            {
+                var ui = new SelectReportOutputInfoUI(null);
+                ui.SetTermList((ref List<TermDATA> r) => { r.AddRange(terms); return true; });
+                return ui;
+            }, p => p.HistoryId = 6, f =>
+            {
+                // The earlier term is preselected; the user picks 2025, then its second start (6 o'clock).
+                choose(f, "Years", -1);
+                choose(f, "Years", 0);
+                choose(f, "Start", 1);
+                terms.RemoveAt(3);
+            }, f =>
+            {
+                // Back on the screen with that term gone: the first one is preselected.
+                choose(f, "Years", -1);
+            });
+            shown.Add(prop.HistoryId + " " + prop.OutputTermS.ToString("yyMMdd HH") + " " + prop.OutputTermE.ToString("yyMMdd HH"));
+            Assert.Equal(new[] { "2025,2026 2026 0101,0201 1 2026/02/28", "2025,2026 2025 1201,1101 0 2025/12/31", "2025,2026 2025 1201,1101 1 2025/11/30",
+                "2025,2026 2025 1201 0 2025/12/31", "4 251201 00 251231 00" }, shown);
+        }
+
+        [Fact]
+        public void DesignScreenHandsOnTheListOrderAndTheAggregateFlag()
+        {
+            string dir = Path.Combine(ReportDbFixture.ConfRoot, "Designer", "Order");
+            Directory.CreateDirectory(dir);
+            var frx = "abc".Select(n => Path.Combine(dir, n + ".frx")).ToList();
+            frx.ForEach(r => File.WriteAllText(r, ""));
+            var rows = new List<string>();
+            var prop = RunStep(() => new SelectReportSheetsUI(null), p => { p.FrxPaths.AddRange(new[] { frx[2], frx[0] }); p.IsAggregateDesign = true; }, f =>
+            {
+                var tree = Field<TreeView>(f, "treeViewFeature");
+                var list = Field<ListView>(f, "listViewDesigns");
+                var aggregate = Field<CheckBox>(f, "checkBoxAggregateDesign");
+                Action<string, bool> check = (name, on) =>
+                {
+                    var node = tree.Nodes[0].Nodes.Find("", true).Single(r => r.Text == name);
+                    node.Checked = on;
+                    Raise(tree, "OnAfterCheck", new TreeViewEventArgs(node, TreeViewAction.ByMouse));
+                };
+                Action<int> up = i =>
+                {
+                    foreach (ListViewItem r in list.Items) r.Selected = r.Index == i;
+                    Field<Button>(f, "buttonDesignUp").PerformClick();
+                    rows.Add(aggregate.Checked + " " + string.Join(",", list.Items.Cast<ListViewItem>().Select(r => r.Text + r.SubItems[1].Text[7])));
+                };
+                // The earlier choice comes back in its order, a new one goes last, Up moves it, not without aggregation.
+                up(-1);
+                check("b", true);
+                up(2);
+                check("c", false);
+                up(-1);
+                aggregate.Checked = false;
+                up(1);
+            });
+            Directory.Delete(dir, true);
+            Assert.Equal(new[] { "True 0c,1a", "True 0c,1b,2a", "True 0b,1a", "False 0b,1a" }, rows);
+            Assert.Equal(new[] { frx[1], frx[0] }, prop.FrxPaths);
+            Assert.False(prop.IsAggregateDesign);
+        }
+
+        [Fact]
+        public void InstanceScreenFiltersByEveryColumnAndKeepsHiddenChoices()
+        {
+            string placeholder = new System.Resources.ResourceManager("ReportPrintWizard.Properties.Resources", typeof(FormMain).Assembly).GetString("VALUE_DetaultTextFilter");
+            var all = new[] { new BomInstanceDATA(11, @"HOST\SQL 01", "HOST", "SQL"), new BomInstanceDATA(12, @"HOST\SQL 02", "HOST2", "SQL"),
+                new BomInstanceDATA(13, "WEB01", "WEB", "IIS"), new BomInstanceDATA(14, "WEB02", "HOST", "IIS") };
+            var rows = new List<string>();
+            var prop = RunStep(() =>
+            {
+                var ui = new SelectReportInstanceUI(null);
+                ui.SetInstanceList((int tid, ref List<BomInstanceDATA> r) => { r.AddRange(all); return true; });
+                ui.SetSystemBasicList((string d, ref List<SystemBasicInfo> r, bool n) => true);
+                return ui;
+            }, p => { p.OutPath = ReportDbFixture.NewOutDir(); p.InstanceSetupIds.Add(13, ""); }, f =>
+            {
+                // The header menu: its text box's filter applies when it closes, its items (un)check the rows shown.
+                var menu = Field<ContextMenuStrip>(f, "contextMenuStripListViewHeader");
+                Action<string, string> filter = (column, text) =>
+                {
+                    if (text != null)
+                    {
+                        f.GetType().GetField("_selectedColumnHeader", Private).SetValue(f, Field<ColumnHeader>(f, "columnHeader" + column));
+                        Field<ToolStripTextBox>(f, "toolStripTextBoxFilter").Text = text;
+                        Raise(menu, "OnClosing", new ToolStripDropDownClosingEventArgs(ToolStripDropDownCloseReason.Keyboard));
+                    }
+                    else Raise(menu, "OnItemClicked", new ToolStripItemClickedEventArgs(Field<ToolStripItem>(f, "toolStripMenuItemSelect" + column)));
+                    rows.Add(string.Join(",", Field<ListView>(f, "listViewSelectInstance").Items.Cast<ListViewItem>()
+                        .Select(r => ((BomInstanceDATA)r.Tag).InstanceId + (r.Checked ? "*" : ""))));
+                };
+                filter("ComputerName", "");
+                filter("ComputerName", "HOST");
+                filter("InstanceType", "SQL");
+                filter("All", null);
+                filter("InstanceType", placeholder);
+                filter("ComputerName", "");
+                filter("InstanceName", "WEB");
+                filter("Clear", null);
+                filter("InstanceName", "");
+            });
+            Assert.Equal(new[] { "11,12,13*,14", "11,12,14", "11,12", "11*,12*", "11*,12*,14", "11*,12*,13*,14", "13*,14", "13,14", "11*,12*,13,14" }, rows);
+            Assert.Equal(new[] { 11, 12 }, prop.InstanceSetupIds.Keys.ToArray());
         }
     }
 }

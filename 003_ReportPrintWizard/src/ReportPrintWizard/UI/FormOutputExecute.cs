@@ -172,7 +172,7 @@ namespace ReportPrintWizard.UI
             buttonAbort.Enabled = false;
             buttonEnd.Enabled = true;
 
-            string label = string.Format( Properties.Resources.MsgOutputCompleted, progressBarProgress.Value );
+            string label = string.Format( Properties.Resources.MsgOutputCompleted, progressBarProgress.Maximum );
             // The aborted message replaces the completed one whenever the thread was aborted,
             // whatever the exit code.
             if( thread.IsThreadAbort ) label = string.Format( Properties.Resources.MsgOutputAborted, progressBarProgress.Value, progressBarProgress.Maximum );

@@ -560,7 +560,7 @@ namespace ReportPrintWizard.UI
             else if ( diff > 0 )
             {
                 bool reOrder = false;
-                foreach ( ListViewItem item in listViewDesigns.Items )
+                foreach ( ListViewItem item in listViewDesigns.Items.Cast<ListViewItem>().ToList() )
                 {
                     string path = item.SubItems[1].Text;
                     path = this.DesignDir + path;

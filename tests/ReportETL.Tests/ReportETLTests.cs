@@ -6,12 +6,12 @@ using ReportETLConfigure.ETL;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Xml.Linq;
+using ReportSuite.Tests;
 using Xunit;
 
 namespace ReportETL.Tests
@@ -19,28 +19,15 @@ namespace ReportETL.Tests
     /// <summary>The stand-in on a free port with the sample archive loaded up to 40 minutes ago.</summary>
     public sealed class ArchiveFixture : IDisposable
     {
-        readonly Process process;
-        readonly string dataDir = Path.Combine(Path.GetTempPath(), "reportetl-" + Guid.NewGuid().ToString("N"));
+        readonly StandInProcess standIn = new StandInProcess();
 
         public ArchiveFixture()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            process = Process.Start(new ProcessStartInfo("mono", "SqlServerStandIn.exe --port " + Port + " --data \"" + dataDir + "\"")
-            {
-                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-            });
-            string line;
-            while ((line = process.StandardOutput.ReadLine()) != null && !line.StartsWith("listening on")) { }
             LoadedUntil = DateTime.Now.AddMinutes(-40);
             SampleArchive.Load(Cs("Bom6Archive"), LoadedUntil);
         }
 
-        public int Port { get; private set; }
+        public int Port { get { return standIn.Port; } }
         public DateTime LoadedUntil { get; private set; }
 
         public string Cs(string db)
@@ -51,9 +38,7 @@ namespace ReportETL.Tests
         public void Dispose()
         {
             File.Delete(new BomETLConfigure().ConfPath);
-            process.Kill();
-            process.WaitForExit();
-            try { Directory.Delete(dataDir, true); } catch (IOException) { }
+            standIn.Dispose();
         }
     }
 

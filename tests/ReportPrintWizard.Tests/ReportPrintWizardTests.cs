@@ -7,8 +7,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -19,6 +17,7 @@ using ReportETLConfigure.ETL;
 using ReportPrintWizard.Arguments;
 using ReportPrintWizard.UI;
 using ReportPrintWizard.WizardSequence;
+using ReportSuite.Tests;
 using Xunit;
 
 namespace ReportPrintWizard.Tests
@@ -28,24 +27,10 @@ namespace ReportPrintWizard.Tests
         public static readonly string Bin = Path.GetDirectoryName(typeof(ReportDbFixture).Assembly.Location);
         public static readonly string ConfRoot = Path.Combine(Bin, "BFD", "BOMW6", "PR");
         public static readonly string ErrorLog = Path.Combine(ConfRoot, "Logs", "ReportPrintWizard_Error.log");
-        readonly Process server;
-        readonly string dataDir = Path.Combine(Path.GetTempPath(), "rpw-db-" + Guid.NewGuid().ToString("N"));
+        readonly StandInProcess standIn = new StandInProcess();
 
         public ReportDbFixture()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            Port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            server = Process.Start(new ProcessStartInfo("mono", "SqlServerStandIn.exe --port " + Port + " --data \"" + dataDir + "\"")
-            {
-                WorkingDirectory = Bin,
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-            });
-            string line;
-            while ((line = server.StandardOutput.ReadLine()) != null && !line.StartsWith("listening on ")) { }
-
             // Two terms as ReportETL leaves them: the older one with three instances, two of whose
             // names give the same file name, the newer one with a single instance.
             var con = new DbConnectInfo("Bom6Report") { Server = Server, Name = "Report", UserPlain = "sa", PassPlain = "x", IsEnable = true };
@@ -58,8 +43,7 @@ namespace ReportPrintWizard.Tests
             ra.Dispose();
         }
 
-        public int Port { get; private set; }
-        public string Server { get { return "127.0.0.1," + Port; } }
+        public string Server { get { return "127.0.0.1," + standIn.Port; } }
         public int OldTerm { get; private set; }
         public int NewTerm { get; private set; }
 
@@ -125,9 +109,8 @@ namespace ReportPrintWizard.Tests
         public void Dispose()
         {
             Licence(null);
-            if (!server.HasExited) server.Kill();
-            server.WaitForExit();
-            foreach (string dir in outDirs.Concat(new[] { dataDir }))
+            standIn.Dispose();
+            foreach (string dir in outDirs)
             {
                 try { Directory.Delete(dir, true); } catch (IOException) { }
             }

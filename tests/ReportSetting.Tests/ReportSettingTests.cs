@@ -3,11 +3,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -15,6 +12,7 @@ using System.Xml.Linq;
 using ReportETLConfigure;
 using ReportETLConfigure.ETL;
 using ReportSetting.Configure;
+using ReportSuite.Tests;
 using Xunit;
 
 namespace ReportSetting.Tests
@@ -40,23 +38,10 @@ namespace ReportSetting.Tests
         /// <summary>The stand-in on a free loopback port with an archive holding three monitor items.</summary>
         sealed class StandIn : IDisposable
         {
-            readonly Process process;
-            readonly string dataDir = Path.Combine(Path.GetTempPath(), "rs-standin-" + Guid.NewGuid().ToString("N"));
+            readonly StandInProcess standIn = new StandInProcess();
 
             public StandIn()
             {
-                var probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                Port = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
-                process = Process.Start(new ProcessStartInfo("mono", "SqlServerStandIn.exe --port " + Port + " --data \"" + dataDir + "\"")
-                {
-                    WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
-                    UseShellExecute = false,
-                    RedirectStandardOutput = true,
-                });
-                string line;
-                while ((line = process.StandardOutput.ReadLine()) != null && !line.StartsWith("listening on ")) { }
                 using (var con = new SqlConnection("Data Source=127.0.0.1," + Port + ";Initial Catalog=Archive;User ID=sa;Password=pw"))
                 {
                     con.Open();
@@ -65,14 +50,12 @@ namespace ReportSetting.Tests
                 }
             }
 
-            public int Port { get; private set; }
+            public int Port { get { return standIn.Port; } }
 
             public void Dispose()
             {
                 SqlConnection.ClearAllPools();
-                process.Kill();
-                process.WaitForExit();
-                try { Directory.Delete(dataDir, true); } catch (IOException) { }
+                standIn.Dispose();
             }
         }
 

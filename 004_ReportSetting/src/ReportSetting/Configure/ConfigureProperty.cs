@@ -39,8 +39,8 @@ namespace ReportSetting.Configure
 
             Et = new Extraction(param.Element(BomETLConfigure.PExtraction) ?? new XElement(BomETLConfigure.PExtraction));
             Trs = new Transformation(param.Element(BomETLConfigure.PTransformation) ?? new XElement(BomETLConfigure.PTransformation));
-            XElement ld = param.Element(BomETLConfigure.PLoading);
-            Ld = (ld == null) ? new Loading() : new Loading(ld);
+            Loading ld;
+            Ld = conf.TryGetLoading(out ld) ? ld : new Loading();
 
             ADB = Et.ConnectInfo() as DbConnectInfo;
             RDB = new DbConnectInfo(Ld);

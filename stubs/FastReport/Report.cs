@@ -48,8 +48,6 @@ namespace FastReport
         private readonly List<List<string>> designPages = new List<List<string>>();
         private readonly List<List<string>> preparedPages = new List<List<string>>();
 
-        internal List<List<string>> PreparedPages { get { return preparedPages; } }
-
         /// <summary>
         /// Reads a design: its MsSqlDataConnection and Parameter entries and, per ReportPage, the
         /// Text of its TextObjects in document order. Prepared pages are kept.

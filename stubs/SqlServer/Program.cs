@@ -1,6 +1,6 @@
 // Stand-in for Microsoft SQL Server: entry point. Listens on 127.0.0.1:PORT and serves each TDS connection
 // on its own thread, keeping one SQLite file per database name in the data folder.
-// Usage: mono SqlServerStandIn.exe [--port N (default 1433)] [--data DIR (default ./data)] [--exit-on-stdin-eof] [--trace]
+// Usage: mono SqlServerStandIn.exe [--port N (default 1433)] [--data DIR (default ./data)]
 using System;
 using System.IO;
 using System.Net;
@@ -15,14 +15,11 @@ namespace SqlServerStandIn
         {
             int port = 1433;
             string dataDir = "data";
-            bool exitOnEof = false;
             for (int i = 0; i < args.Length; i++)
             {
                 if (args[i] == "--port" && i + 1 < args.Length) port = int.Parse(args[++i]);
                 else if (args[i] == "--data" && i + 1 < args.Length) dataDir = args[++i];
-                else if (args[i] == "--exit-on-stdin-eof") exitOnEof = true;
-                else if (args[i] == "--trace") TdsSession.Trace = true;
-                else { Console.Error.WriteLine("usage: SqlServerStandIn [--port N] [--data DIR] [--exit-on-stdin-eof] [--trace]"); return 2; }
+                else { Console.Error.WriteLine("usage: SqlServerStandIn [--port N] [--data DIR]"); return 2; }
             }
             dataDir = Path.GetFullPath(dataDir);
             Directory.CreateDirectory(dataDir);
@@ -31,8 +28,6 @@ namespace SqlServerStandIn
             listener.Start();
             Console.WriteLine("listening on 127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
             Console.Out.Flush();
-            if (exitOnEof)
-                new Thread(() => { while (Console.In.Read() >= 0) { } Environment.Exit(0); }) { IsBackground = true }.Start();
 
             int nextSpid = 51;
             while (true)

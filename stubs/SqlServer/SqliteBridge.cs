@@ -47,7 +47,7 @@ namespace SqlServerStandIn
         public const string DateFormat = "yyyy-MM-dd HH:mm:ss.fff";
         static readonly Regex DmlStart = new Regex(@"^\s*(INSERT|UPDATE|DELETE|REPLACE)\b", RegexOptions.IgnoreCase);
         readonly SqliteConnection connection;
-        int tranCount;
+        bool inTransaction;
 
         [DllImport("sqlite3", CharSet = CharSet.Unicode)]
         static extern int sqlite3_complete16(string sql);
@@ -56,14 +56,12 @@ namespace SqlServerStandIn
         {
             if (database.Length == 0 || database.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0 || database.StartsWith("."))
                 throw new ArgumentException("Invalid database name '" + database + "'.");
-            Database = database;
             connection = new SqliteConnection("Data Source=" + Path.Combine(dataDir, database + ".sqlite") + ";Version=3;Journal Mode=WAL");
             connection.Open(); // (Mono.Data.Sqlite sets the journal mode on every Open: "Delete" unless told, which blocks other sessions)
             Exec("PRAGMA busy_timeout = 30000");
         }
 
-        public string Database { get; private set; }
-        public bool InTransaction { get { return tranCount > 0; } }
+        public bool InTransaction { get { return inTransaction; } }
 
         /// <summary>Splits a batch at the semicolons that end complete SQLite statements (strings, comments, triggers respected).</summary>
         public static List<string> Split(string sql)
@@ -86,40 +84,23 @@ namespace SqlServerStandIn
             if (Regex.Replace(text, @"--[^\n]*|/\*.*?\*/|;", "", RegexOptions.Singleline).Trim().Length > 0) statements.Add(text);
         }
 
-        /// <summary>Returns true when BEGIN TRAN / COMMIT / ROLLBACK (T-SQL spelling) was handled; kind is 8 begin, 9 commit, 10 rollback.</summary>
-        public bool TryTransactionStatement(string statement, out int kind)
+        public void Begin()
         {
-            Match m = Regex.Match(statement, @"^\s*(BEGIN|COMMIT|ROLLBACK)(\s+(TRAN|TRANSACTION|WORK))?\s*;?\s*$", RegexOptions.IgnoreCase);
-            kind = 0;
-            if (!m.Success) return false;
-            string verb = m.Groups[1].Value.ToUpperInvariant();
-            if (verb == "BEGIN") kind = Begin() ? 8 : 0;
-            else if (verb == "COMMIT") kind = Commit() ? 9 : 0;
-            else { Rollback(); kind = 10; }
-            return true;
-        }
-
-        /// <summary>Begins (or nests) a transaction; true when a new one began.</summary>
-        public bool Begin()
-        {
-            if (tranCount++ > 0) return false;
             Exec("BEGIN IMMEDIATE");
-            return true;
+            inTransaction = true;
         }
 
-        /// <summary>Commits one level; true when the transaction ended.</summary>
-        public bool Commit()
+        public void Commit()
         {
-            if (tranCount == 0) throw new InvalidOperationException("The COMMIT TRANSACTION request has no corresponding BEGIN TRANSACTION.");
-            if (--tranCount > 0) return false;
+            if (!inTransaction) throw new InvalidOperationException("The COMMIT TRANSACTION request has no corresponding BEGIN TRANSACTION.");
+            inTransaction = false;
             Exec("COMMIT");
-            return true;
         }
 
         public void Rollback()
         {
-            if (tranCount == 0) throw new InvalidOperationException("The ROLLBACK TRANSACTION request has no corresponding BEGIN TRANSACTION.");
-            tranCount = 0;
+            if (!inTransaction) throw new InvalidOperationException("The ROLLBACK TRANSACTION request has no corresponding BEGIN TRANSACTION.");
+            inTransaction = false;
             try { Exec("ROLLBACK"); } catch (SqliteException) { } // SQLite may have rolled back by itself already
         }
 
@@ -222,8 +203,6 @@ namespace SqlServerStandIn
             if (value == null) return DBNull.Value;
             if (value is DateTime) return ((DateTime)value).ToString(DateFormat, CultureInfo.InvariantCulture);
             if (value is bool) return (bool)value ? 1L : 0L;
-            if (value is decimal) return (double)(decimal)value;
-            if (value is Guid) return value.ToString();
             return value;
         }
 

@@ -12,7 +12,6 @@ namespace SqlServerStandIn
 {
     sealed class TdsSession
     {
-        public static bool Trace;
         const byte PacketBatch = 0x01, PacketRpc = 0x03, PacketReply = 0x04, PacketAttention = 0x06,
             PacketTransaction = 0x0E, PacketLogin = 0x10, PacketPrelogin = 0x12;
         const byte TokenDone = 0xFD, TokenDoneProc = 0xFE, TokenDoneInProc = 0xFF;
@@ -50,7 +49,6 @@ namespace SqlServerStandIn
                 bool open = true;
                 while (open && (message = ReadMessage(out type, out status)) != null)
                 {
-                    if (Trace) Console.Error.WriteLine("[{0}] in type=0x{1:X2} status=0x{2:X2} {3}", spid, type, status, BitConverter.ToString(message));
                     if ((status & 0x08) != 0 && db != null && db.InTransaction) db.Rollback(); // RESETCONNECTION from a pooled client
                     try { open = Handle(type, new TdsReader(message)); }
                     catch (Exception e) when (!IsDisconnect(e))
@@ -226,14 +224,6 @@ namespace SqlServerStandIn
                 ushort status = i < statements.Count - 1 ? DoneMore : more;
                 try
                 {
-                    if (Trace) Console.Error.WriteLine("[{0}] sql: {1}", spid, statements[i]);
-                    int kind;
-                    if (db.TryTransactionStatement(statements[i], out kind))
-                    {
-                        if (kind != 0) TransactionEnvChange(kind);
-                        Done(doneToken, status, 0, 0);
-                        continue;
-                    }
                     bool hasColumns = false;
                     long count = db.Execute(statements[i], parameters, columns => { hasColumns = true; ColumnMetadata(columns); }, Row);
                     if (count >= 0) Done(doneToken, (ushort)(status | DoneCount), (ushort)(hasColumns ? 0xC1 : 0xC3), count);
@@ -241,7 +231,6 @@ namespace SqlServerStandIn
                 }
                 catch (Exception e)
                 {
-                    if (Trace) Console.Error.WriteLine("[{0}] error: {1}", spid, e);
                     Error(50000, 16, SqliteBridge.ErrorMessage(e));
                     Done(doneToken, (ushort)(more | DoneError), 0, 0);
                     return false;
@@ -257,73 +246,23 @@ namespace SqlServerStandIn
             byte type = r.Byte();
             switch (type)
             {
-                case 0x1F: return null;                                   // NULLTYPE
-                case 0x30: return (long)r.Byte();                         // TINYINT
-                case 0x32: return r.Byte() != 0;                          // BIT
-                case 0x34: return (long)r.Short();                        // SMALLINT
-                case 0x38: return (long)r.Int();                          // INT
-                case 0x7F: return r.Long();                               // BIGINT
-                case 0x3B: return (double)r.Float();                      // REAL
-                case 0x3E: return r.Double();                             // FLOAT
-                case 0x3D: return ReadFixed(r, 0x6F, 8);                  // DATETIME
-                case 0x3A: return ReadFixed(r, 0x6F, 4);                  // SMALLDATETIME
-                case 0x3C: return ReadFixed(r, 0x6E, 8);                  // MONEY
-                case 0x7A: return ReadFixed(r, 0x6E, 4);                  // SMALLMONEY
-                case 0x26: case 0x68: case 0x6D: case 0x6F: case 0x6E: case 0x24: // INTN BITN FLTN DATETIMN MONEYN GUID
+                case 0x26: case 0x68: case 0x6D: case 0x6F:              // INTN BITN FLTN DATETIMN
                     r.Byte(); // max length
                     int length = r.Byte();
                     return length == 0 ? null : ReadFixed(r, type, length);
-                case 0x37: case 0x3F: case 0x6A: case 0x6C:               // DECIMAL/NUMERIC(N)
-                {
-                    r.Byte(); r.Byte(); int scale = r.Byte();
-                    int n = r.Byte();
-                    if (n == 0) return null;
-                    bool positive = r.Byte() == 1;
-                    var parts = new int[4];
-                    Buffer.BlockCopy(r.Bytes(n - 1), 0, parts, 0, n - 1); // little-endian magnitude of 4, 8, 12 or 16 bytes
-                    if (parts[3] != 0) throw new OverflowException("Decimal parameter out of the range of System.Decimal.");
-                    return new decimal(parts[0], parts[1], parts[2], !positive, (byte)scale);
-                }
-                case 0x28:                                                // DATE
-                    return r.Byte() == 0 ? (object)null : Epoch0001(r.Bytes(3), 0);
-                case 0x2A: case 0x2B:                                     // DATETIME2, DATETIMEOFFSET
-                {
-                    int scale = r.Byte(), n = r.Byte();
-                    if (n == 0) return null;
-                    byte[] b = r.Bytes(n);
-                    int timeLength = type == 0x2A ? n - 3 : n - 5;
-                    long time = 0;
-                    for (int i = timeLength - 1; i >= 0; i--) time = time * 256 + b[i];
-                    for (int i = scale; i < 7; i++) time *= 10;
-                    return Epoch0001(b, timeLength).AddTicks(time);
-                }
-                case 0x29:                                                // TIME
-                {
-                    int scale = r.Byte(), n = r.Byte();
-                    if (n == 0) return null;
-                    byte[] b = r.Bytes(n);
-                    long time = 0;
-                    for (int i = n - 1; i >= 0; i--) time = time * 256 + b[i];
-                    for (int i = scale; i < 7; i++) time *= 10;
-                    return new TimeSpan(time).ToString(@"hh\:mm\:ss\.fff", CultureInfo.InvariantCulture);
-                }
-                case 0xE7: case 0xEF: case 0xA7: case 0xAF: case 0xA5: case 0xAD: // NVARCHAR NCHAR VARCHAR CHAR VARBINARY BINARY
+                case 0xE7:                                                // NVARCHAR
                 {
                     int max = r.UShort();
-                    bool isText = type != 0xA5 && type != 0xAD, unicode = type == 0xE7 || type == 0xEF;
-                    if (isText) r.Bytes(5); // collation
+                    r.Bytes(5); // collation
                     byte[] data = max == 0xFFFF ? ReadPlp(r) : ReadUShortLength(r);
-                    if (data == null || !isText) return data;
-                    return unicode ? Encoding.Unicode.GetString(data) : Encoding.GetEncoding(1252).GetString(data);
+                    return data == null ? null : Encoding.Unicode.GetString(data);
                 }
-                case 0x23: case 0x63: case 0x22:                          // TEXT NTEXT IMAGE
+                case 0x63:                                                // NTEXT (the statement of a long batch)
                 {
                     r.Int();
-                    if (type != 0x22) r.Bytes(5);
+                    r.Bytes(5);
                     int n = r.Int();
-                    if (n < 0) return null;
-                    byte[] data = r.Bytes(n);
-                    return type == 0x22 ? (object)data : type == 0x63 ? Encoding.Unicode.GetString(data) : Encoding.GetEncoding(1252).GetString(data);
+                    return n < 0 ? null : Encoding.Unicode.GetString(r.Bytes(n));
                 }
                 default: throw new NotSupportedException("Parameter TDS type 0x" + type.ToString("X2") + " is not supported by the SQL Server stand-in.");
             }
@@ -333,25 +272,14 @@ namespace SqlServerStandIn
         {
             switch (type)
             {
-                case 0x26: return length == 1 ? r.Byte() : length == 2 ? r.Short() : length == 4 ? r.Int() : r.Long();
+                case 0x26: return length == 4 ? r.Int() : r.Long();
                 case 0x68: return r.Byte() != 0;
-                case 0x6D: return length == 4 ? r.Float() : r.Double();
-                case 0x24: return new Guid(r.Bytes(16));
-                case 0x6E:
-                    if (length == 4) return r.Int() / 10000m;
-                    long high = r.Int(), low = (uint)r.Int();
-                    return ((high << 32) | low) / 10000m;
-                default: // 0x6F DATETIMN: days since 1900 and 1/300 s (8 bytes) or minutes (4 bytes)
-                    if (length == 4) return Epoch.AddDays(r.UShort()).AddMinutes(r.UShort());
+                case 0x6D: return r.Double();
+                default: // 0x6F DATETIMN: days since 1900 and 1/300 s
                     int days = r.Int();
                     long ticks = (uint)r.Int();
                     return Epoch.AddDays(days).AddMilliseconds(Math.Round(ticks * 10.0 / 3.0));
             }
-        }
-
-        static DateTime Epoch0001(byte[] b, int at)
-        {
-            return new DateTime(1, 1, 1).AddDays(b[at] | b[at + 1] << 8 | b[at + 2] << 16);
         }
 
         static byte[] ReadUShortLength(TdsReader r)
@@ -489,7 +417,6 @@ namespace SqlServerStandIn
                 var header = new byte[] { PacketReply, (byte)(last ? 1 : 0), (byte)((n + 8) >> 8), (byte)(n + 8), (byte)(spid >> 8), (byte)spid, ++packetId, 0 };
                 stream.Write(header, 0, 8);
                 stream.Write(data, at, n);
-                if (Trace) Console.Error.WriteLine("[{0}] out {1}", spid, BitConverter.ToString(data, at, n));
                 at += n;
                 if (last) break;
             }
@@ -535,11 +462,9 @@ namespace SqlServerStandIn
         public byte Peek() { return Data[at]; }
         public byte Byte() { return Data[at++]; }
         public byte[] Bytes(int n) { var b = new byte[n]; Buffer.BlockCopy(Data, at, b, 0, n); at += n; return b; }
-        public short Short() { at += 2; return BitConverter.ToInt16(Data, at - 2); }
         public int UShort() { at += 2; return BitConverter.ToUInt16(Data, at - 2); }
         public int Int() { at += 4; return BitConverter.ToInt32(Data, at - 4); }
         public long Long() { at += 8; return BitConverter.ToInt64(Data, at - 8); }
-        public float Float() { at += 4; return BitConverter.ToSingle(Data, at - 4); }
         public double Double() { at += 8; return BitConverter.ToDouble(Data, at - 8); }
         public string String(int chars) { at += chars * 2; return Encoding.Unicode.GetString(Data, at - chars * 2, chars * 2); }
 

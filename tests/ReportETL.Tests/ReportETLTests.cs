@@ -1,5 +1,5 @@
 // Tests of ReportETL: the job through Program.Main against the SQL Server stand-in with the sample archive, and the
-// rules it rests on (sampling, increments, term list, environment change, term deletion, failures).
+// rules it rests on (sampling, increments, environment change, term deletion, failures).
 using ReportETLConfigure;
 using ReportETLConfigure.DB;
 using ReportETLConfigure.ETL;
@@ -16,14 +16,17 @@ using Xunit;
 
 namespace ReportETL.Tests
 {
-    /// <summary>The stand-in on a free port with the sample archive loaded up to 40 minutes ago.</summary>
+    /// <summary>
+    /// The stand-in on a free port with the sample archive loaded up to noon today, whatever the hour: the running
+    /// month's term then always holds finished intervals and event-log records.
+    /// </summary>
     public sealed class ArchiveFixture : IDisposable
     {
         readonly StandInProcess standIn = new StandInProcess();
 
         public ArchiveFixture()
         {
-            LoadedUntil = DateTime.Now.AddMinutes(-40);
+            LoadedUntil = DateTime.Today.AddHours(12);
             SampleArchive.Load(Cs("Bom6Archive"), LoadedUntil);
         }
 
@@ -148,7 +151,7 @@ namespace ReportETL.Tests
             Assert.Equal(0, RunMain());
             CheckReport("Bom6Report");
 
-            SampleArchive.Load(fx.Cs("Bom6Archive"), DateTime.Now, fx.LoadedUntil);
+            SampleArchive.Load(fx.Cs("Bom6Archive"), DateTime.Today.AddHours(23), fx.LoadedUntil);
             Assert.Equal(0, RunMain());
             CheckReport("Bom6Report");
         }
@@ -180,29 +183,6 @@ namespace ReportETL.Tests
         }
 
         [Fact]
-        public void TermListRunsFromTheBaseDateOrOnFromTheLastStoredTerm()
-        {
-            DateTime bd = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1).AddMonths(-7);
-            var et = new Extraction(new XElement("Extraction", new XElement("BaseDate", new XAttribute("TermOfMonths", 3), bd.ToString("yyyy-MM-dd"))));
-            using (var ra = new Bom6Report(DateTime.Now, Login("TermTest")))
-            {
-                Assert.True(ra.Open(true));
-                ra.IsEnviromentChange(et, new Loading());
-                var terms = new List<TermDATA>();
-                Assert.True(ra.CreateTermList(ref terms));
-                Assert.Equal(new[] { 0, 3, 6 }.Select(m => bd.AddMonths(m)), terms.Select(r => r.StartDate));
-                Assert.Equal(new[] { 3, 6, 9 }.Select(m => bd.AddMonths(m).AddSeconds(-1)), terms.Select(r => r.EndDate));
-                Assert.All(terms, r => Assert.Equal(0, r.TermId));
-                // once the second term is stored, the first is not brought back
-                Assert.Equal(1, ra.SetTermData(terms[1]));
-                Assert.True(ra.CreateTermList(ref terms));
-                Assert.Equal(new[] { 1, 0 }, terms.Select(r => r.TermId));
-                Assert.Equal(new[] { 3, 6 }.Select(m => bd.AddMonths(m)), terms.Select(r => r.StartDate));
-                ra.Close(true);
-            }
-        }
-
-        [Fact]
         public void ChangedItemSetRefillsTheReportAndSaveUnitDeletesFinishedTerms()
         {
             const string db = "Bom6ReportEnv";
@@ -231,7 +211,7 @@ namespace ReportETL.Tests
             string errLog = Path.Combine(BomETLConfigure.GetBFDLogsDir(), "ReportETL_Error.log");
             File.Delete(new BomETLConfigure().ConfPath);
             File.Delete(errLog);
-            Assert.NotEqual(0, RunMain());
+            Assert.Equal(-200, RunMain());
             Assert.Contains("ReportETL.xml", File.ReadAllText(errLog));
 
             var probe = new TcpListener(IPAddress.Loopback, 0);

@@ -140,13 +140,19 @@ namespace ReportPrintWizard.Tests
             Assert.Contains("Instance: 13", web);
             Assert.Contains("History: " + db.OldTerm, web);
             // The first run activated the evaluation licence.
-            var licence = XElement.Load(Path.Combine(ReportDbFixture.ConfRoot, "ReportETL.xml")).Descendants("License").Single();
+            string conf = Path.Combine(ReportDbFixture.ConfRoot, "ReportETL.xml");
+            XElement root = XElement.Load(conf);
+            XElement licence = root.Descendants("License").Single();
             Assert.Equal("TRY", (string)licence.Attribute("Key"));
             Assert.Equal(DateTime.Today.ToString("yyyy-MM-dd"), (string)licence.Attribute("Activated"));
             Assert.False(File.Exists(ReportDbFixture.ErrorLog));
 
-            // Again: existing names are not overwritten but numbered.
+            // Again, on the licence's last day: it is not activated anew, and existing names are not overwritten but numbered.
+            string firstDay = DateTime.Today.AddDays(-29).ToString("yyyy-MM-dd");
+            licence.SetAttributeValue("Activated", firstDay);
+            root.Save(conf);
             Assert.Equal(0, db.Silent("-l:TRY -hid:-1 -iid:-1 -out:" + outDir));
+            Assert.Equal(firstDay, (string)XElement.Load(conf).Descendants("License").Single().Attribute("Activated"));
             Assert.Contains("WEB01_202601(2)_Sample.pdf", ReportDbFixture.Files(outDir));
             Assert.Equal(6, ReportDbFixture.Files(outDir).Length);
 
@@ -283,9 +289,9 @@ namespace ReportPrintWizard.Tests
                             {
                                 var list = (ListView)c("listViewSelectInstance");
                                 MethodInfo columnClick = typeof(ListView).GetMethod("OnColumnClick", BindingFlags.NonPublic | BindingFlags.Instance);
-                                columnClick.Invoke(list, new object[] { new ColumnClickEventArgs(2) });
-                                columnClick.Invoke(list, new object[] { new ColumnClickEventArgs(2) });
-                                sorted.AddRange(list.Items.Cast<ListViewItem>().Select(r => r.SubItems[2].Text));
+                                columnClick.Invoke(list, new object[] { new ColumnClickEventArgs(1) });
+                                columnClick.Invoke(list, new object[] { new ColumnClickEventArgs(1) });
+                                sorted.AddRange(list.Items.Cast<ListViewItem>().Select(r => r.SubItems[1].Text));
                                 foreach (ListViewItem item in list.Items) item.Checked = true;
                             }
                             else if (f is FormOutputExecute)
@@ -319,7 +325,8 @@ namespace ReportPrintWizard.Tests
                 "FormSelectReportOutputInfo", "FormSelectReportInstance", "FormSelectReportSheets", "FormSelectDesignDataSource",
                 "FormOutputInfoConfirm", "FormOutputExecute" }, seen);
             Assert.Equal("2026|2", terms);
-            Assert.Equal(new[] { "SQL", "SQL", "IIS" }, sorted);
+            // Loaded as HOST, HOST2, WEB; the second click on the header sorts descending.
+            Assert.Equal(new[] { "WEB", "HOST2", "HOST" }, sorted);
             Assert.Equal("3/3 3 帳票の出力が完了しました。", done);
             // The empty licence key activated the evaluation licence.
             Assert.EndsWith("評価版 有効期限:" + DateTime.Today.AddDays(30).ToString("yyyy/MM/dd"), version);

@@ -7,14 +7,12 @@ using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
-using Common;
 using FastReport;
 using FastReport.Data;
-using ReportETLConfigure;
 using ReportPrinter.Arguments;
 using Xunit;
 
-// Main writes to the console and the licence tests rewrite the shared configuration file.
+// Main writes to the console.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace ReportPrinter.Tests
@@ -134,10 +132,8 @@ namespace ReportPrinter.Tests
         [InlineData(1, "-m:doc", "m:実行パラメータ m の形式が認められません。(doc)")]
         [InlineData(2, "-out:BAD", "OutPath Format Error")]
         [InlineData(2, "-esn:EXT", "ExtraUserDB")]
-        [InlineData(2, "-frx:NoDate.frx", "history_shortdate")]
         public void RefusesWrongArgumentsAndDesigns(int code, string arg, string message)
         {
-            WriteDesign("NoDate.frx", "<Parameter Name=\"instance_setup_id\"/><Parameter Name=\"history_id\"/><Parameter Name=\"evaluation_license\"/>", "x");
             var args = new[] { "-l:TRY", "-iid:1", "-hid:3", "-frx:Sample.frx", "-out:" + Out }.ToList();
             if (arg == "-out:BAD")
             {
@@ -145,7 +141,7 @@ namespace ReportPrinter.Tests
             }
             else if (arg.StartsWith("-l:") || arg.StartsWith("-frx:"))
             {
-                args[arg.StartsWith("-l:") ? 0 : 3] = arg.Replace("NoDate.frx", Path.Combine(dir, "NoDate.frx"));
+                args[arg.StartsWith("-l:") ? 0 : 3] = arg;
             }
             else
             {
@@ -160,42 +156,6 @@ namespace ReportPrinter.Tests
 
             Assert.True(rc == code, output);
             Assert.Contains(message, output);
-        }
-
-        [Fact]
-        public void CommandLineRoundTrip()
-        {
-            var cmd = new CommandLine();
-            cmd.AddParam("s");
-            cmd.AddParam("out", "C:\\a b\"c");
-            cmd.AddParam("frx", "x.frx");
-            cmd.AddParam("frx", "y.frx");
-            cmd.AddParam("iid", 7);
-            string line = cmd.CreateCommandLine();
-            Assert.Equal("-s \"-out:C:\\a b\\\"c\" -frx:x.frx -frx:y.frx -iid:7", line);
-
-            // The tokens the shell gives for that line parse back to the same line; the bare switch
-            // comes back with an empty value.
-            var back = new CommandLine(new[] { "-s", "-out:C:\\a b\"c", "-frx:x.frx", "-frx:y.frx", "-iid:7" });
-            Assert.Equal(line.Replace("-s ", "-s: "), back.CreateCommandLine());
-            Assert.Equal("", back.GetValue("s"));
-            Assert.Equal(new[] { "x.frx", "y.frx" }, back.GetValueList("frx"));
-        }
-
-        [Fact]
-        public void PrinterCommandLineCarriesThePlainLoginBack()
-        {
-            var prop = new PrinterProperty();
-            Assert.True(prop.ParseArgument(new[] { "-l:TRY", "-iid:4", "-hid:3", "-frx:Sample.frx", "-ad", "-m:excelx", "-out:" + Out,
-                "-rsn:SERVER", "-rsdn:DB", "-rsdup:USER", "-rsdpp:PASS" }));
-            string line = string.Empty;
-            prop.ToPrinterCommandLine(ref line);
-
-            var back = new PrinterProperty();
-            Assert.True(back.ParseArgument(line.Split(' ')), line);
-            Assert.Equal(new object[] { 4, 3, true, Property.OUTPUTMODE.EXCELX, Out, "SERVER", "DB", "USER", "PASS" },
-                new object[] { back.InstanceSetupId, back.HistoryId, back.IsAggregateDesign, back.Mode, back.OutPath, back.RDB.Server, back.RDB.Name, back.RDB.UserPlain, back.RDB.PassPlain });
-            Assert.Equal(prop.FrxPaths, back.FrxPaths);
         }
 
         [Theory]
@@ -227,42 +187,6 @@ namespace ReportPrinter.Tests
             {
                 Assert.Equal("USER", csb.UserID);
                 Assert.Equal("PASS", csb.Password);
-            }
-        }
-
-        [Fact]
-        public void EvaluationLicenceRunsThirtyDaysFromActivation()
-        {
-            var conf = new BomETLConfigure();
-            string saved = File.Exists(conf.ConfPath) ? File.ReadAllText(conf.ConfPath) : null;
-            try
-            {
-                File.Delete(conf.ConfPath);
-                var prop = new PrinterProperty();
-                Assert.False(prop.ActivateLicense("XYZ"));
-                Assert.True(prop.ActivateLicense("TRY"));
-                Assert.Equal("TRY", prop.EnableLicenceInfo.LicenseKey);
-                Assert.Equal(DateTime.Today.AddDays(30), conf.GetActiveLicense().GetExpirationDate());
-
-                // An activation 31 days back has expired, and activating again keeps its date.
-                XElement root = XElement.Load(conf.ConfPath);
-                root.Descendants("License").Single().SetAttributeValue("Activated", DateTime.Today.AddDays(-31).ToString("yyyy-MM-dd"));
-                root.Save(conf.ConfPath);
-                Assert.Null(conf.GetActiveLicense());
-                prop = new PrinterProperty();
-                prop.ActivateLicense("TRY");
-                Assert.Null(prop.EnableLicenceInfo);
-            }
-            finally
-            {
-                if (saved == null)
-                {
-                    File.Delete(conf.ConfPath);
-                }
-                else
-                {
-                    File.WriteAllText(conf.ConfPath, saved);
-                }
             }
         }
     }

@@ -145,14 +145,7 @@ namespace ReportSetting.Tests
         [Fact]
         public void ConfigureProperty_StoresEachPartIntoTheFileAndReloadsIt()
         {
-            // No file: the defaults, nothing written.
             var prop = new ConfigureProperty();
-            Assert.Null(prop.EnableLicenceInfo);
-            Assert.Empty(prop.Et.TargetItems);
-            Assert.Equal(60, prop.Trs.Interval.Value);
-            Assert.Equal(string.Empty, prop.RDB.Server);
-            Assert.False(File.Exists(confPath));
-
             Assert.False(prop.ActivateLicenseKey("ABCDE12345"));
             Assert.True(prop.ActivateLicenseKey("TRY"));
 

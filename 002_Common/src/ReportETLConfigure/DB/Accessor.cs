@@ -30,25 +30,15 @@ namespace ReportETLConfigure.DB
         public bool IsOpen { get { return Connection != null && Connection.State == ConnectionState.Open; } }
 
         /// <summary>
-        /// Opens the connection; an open one is kept. A connection that was lost is opened again
-        /// only when reconnect is true.
+        /// Opens the connection; an open one is kept.
         /// </summary>
-        protected bool OpenConnection(bool reconnect)
+        protected bool OpenConnection()
         {
             try
             {
                 if (IsOpen)
                 {
                     return true;
-                }
-                if (Connection != null && !reconnect)
-                {
-                    LastErrorMsg = "Connection is closed.";
-                    return false;
-                }
-                if (Connection != null)
-                {
-                    Connection.Dispose();
                 }
                 Connection = new SqlConnection(ConnectInfo.ConnectionString);
                 Connection.Open();

@@ -14,7 +14,7 @@ namespace ReportETLConfigure.DB
         protected ArchiveAccessor(ConnectionInfo connectInfo) : base(connectInfo) { ExtInstances = new List<BomInstanceDATA>(); }
         /// <summary>The instances the archive marks excluded (filled by GetInstances).</summary>
         public List<BomInstanceDATA> ExtInstances { get; protected set; }
-        public virtual bool Open() { return OpenConnection(true); }
+        public virtual bool Open() { return OpenConnection(); }
         public virtual void Close() { CloseConnection(); }
         public abstract bool GetInstances(DateTime start, DateTime end, ref List<BomInstanceDATA> instances);
         public abstract bool CreateSummaries(ref List<BomInstanceDATA> instances, int termId, DateTime start, TargetItem item, ref Dictionary<int, List<SummaryDATA>> summaries);

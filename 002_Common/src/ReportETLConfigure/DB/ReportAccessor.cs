@@ -135,12 +135,11 @@ namespace ReportETLConfigure.DB
         }
 
         /// <summary>
-        /// Opens the database (again after a lost connection only with conEnsure) and creates the
-        /// report tables that are missing.
+        /// Opens the database and creates the report tables that are missing.
         /// </summary>
         public override bool Open(bool conEnsure)
         {
-            if (!OpenConnection(conEnsure))
+            if (!OpenConnection())
             {
                 return false;
             }

@@ -69,7 +69,7 @@ namespace ReportSetting.WizardSequence
             }
         }
 
-        public UISequence(Sequence prev = null, Sequence next = null) : base(prev, next)
+        public UISequence(Sequence prev, Sequence next) : base(prev, next)
         {
 
         }
@@ -91,11 +91,6 @@ namespace ReportSetting.WizardSequence
 
         public virtual UISequence Run()
         {
-            if (Fm == null)
-            {
-                throw new InvalidOperationException(this.ToString());
-            }
-
             UISequence ret = null;
 
             // Yes:次へ No:戻る Cancel:終了

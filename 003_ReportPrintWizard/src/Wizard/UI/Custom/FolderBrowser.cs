@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using System.Text;
 using System.Windows.Forms;
 
 namespace Wizard.UI.Custom
@@ -17,9 +16,6 @@ namespace Wizard.UI.Custom
         /// </summary>
         public enum FolderID
         {
-            Desktop = 0x0000,
-            Personal = 0x0005,
-            MyComputer = 0x0011,
             NetworkNeighborhood = 0x0012,
         }
 
@@ -27,20 +23,7 @@ namespace Wizard.UI.Custom
 
         private int publicOptions = (int)Win32API.Shell32.BffStyles.RestrictToFilesystem | (int)Win32API.Shell32.BffStyles.RestrictToDomain;
 
-        public FolderBrowser()
-        {
-            StartLocation = FolderID.Desktop;
-            Title = string.Empty;
-            DirectoryPath = string.Empty;
-            DisplayPath = string.Empty;
-        }
-
         public FolderID StartLocation { get; set; }
-
-        public string Title { get; set; }
-
-        /// <summary>The file system path of the chosen item (empty for a computer).</summary>
-        public string DirectoryPath { get; private set; }
 
         /// <summary>The display name of the chosen item, e.g. the computer name.</summary>
         public string DisplayPath { get; private set; }
@@ -80,7 +63,6 @@ namespace Wizard.UI.Custom
                 bi.hwndOwner = Win32API.GetActiveWindow();
                 bi.pidlRoot = pidlRoot;
                 bi.pszDisplayName = buffer;
-                bi.lpszTitle = Title;
                 bi.ulFlags = publicOptions;
                 bi.lpfn = null;
                 bi.lParam = IntPtr.Zero;
@@ -89,11 +71,6 @@ namespace Wizard.UI.Custom
                 pidlRet = Win32API.Shell32.SHBrowseForFolder(ref bi);
                 if (pidlRet != IntPtr.Zero)
                 {
-                    StringBuilder sb = new StringBuilder(MAX_PATH);
-                    if (Win32API.Shell32.SHGetPathFromIDList(pidlRet, sb) != 0)
-                    {
-                        DirectoryPath = sb.ToString();
-                    }
                     DisplayPath = Marshal.PtrToStringAuto(buffer);
                     result = DialogResult.OK;
                 }

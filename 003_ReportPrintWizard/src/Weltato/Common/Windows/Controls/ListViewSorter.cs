@@ -15,28 +15,12 @@ namespace Weltato.Common.Windows.Controls
         private int column = -1;
         private SortOrder order = SortOrder.None;
 
-        public ListViewSorter()
-        {
-
-        }
-
         public ListView ListView
         {
             set
             {
-                if (this.listView != null)
-                {
-                    this.listView.ColumnClick -= this.listView_ColumnClick;
-                }
                 this.listView = value;
-                if (this.listView != null)
-                {
-                    this.listView.ColumnClick += this.listView_ColumnClick;
-                }
-            }
-            get
-            {
-                return this.listView;
+                this.listView.ColumnClick += this.listView_ColumnClick;
             }
         }
 

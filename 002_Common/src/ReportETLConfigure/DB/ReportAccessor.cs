@@ -296,13 +296,12 @@ namespace ReportETLConfigure.DB
             foreach (var term in terms)
             {
                 Log.Logger.Instance.Info(string.Format("Delete TermId[{0}]:{1} to {2}", term.TermId, term.StartDate, term.EndDate));
-                string suffix = "_" + term.StartDate.ToString("yyyyMM");
                 string view = "v_" + InventoryTableOf(term.StartDate);
                 if (ObjectNames(true).Contains(view))
                 {
                     Execute("DROP VIEW " + Quote(view));
                 }
-                foreach (var table in ObjectNames().Where(r => r.EndsWith(suffix, StringComparison.Ordinal)))
+                foreach (var table in TablesOf(term.StartDate))
                 {
                     Execute("DROP TABLE " + Quote(table));
                 }
@@ -432,8 +431,7 @@ namespace ReportETLConfigure.DB
         {
             try
             {
-                string suffix = "_" + start.ToString("yyyyMM");
-                tables.AddRange(ObjectNames().Where(r => r.EndsWith(suffix, StringComparison.Ordinal)));
+                tables.AddRange(TablesOf(start));
                 return true;
             }
             catch (Exception e)
@@ -441,6 +439,12 @@ namespace ReportETLConfigure.DB
                 LastErrorMsg = e.Message;
                 return false;
             }
+        }
+
+        private List<string> TablesOf(DateTime start)
+        {
+            string suffix = "_" + start.ToString("yyyyMM");
+            return ObjectNames().Where(r => r.EndsWith(suffix, StringComparison.Ordinal)).ToList();
         }
 
         public override bool CreateTables(List<string> tables)

@@ -62,12 +62,12 @@ namespace ReportETL.Tests
         }
 
         /// <summary>Writes ReportETL.xml as ReportSetting does: TRY activated, then the three ETL settings.</summary>
-        BomETLConfigure WriteConfig(string reportDb, int saveUnit, string[] items, int? archivePort = null)
+        BomETLConfigure WriteConfig(string reportDb, int saveUnit, string[] items, int? archivePort = null, DateTime? start = null)
         {
             var conf = new BomETLConfigure();
             File.Delete(conf.ConfPath);
             Assert.True(conf.ActivateLicenseKey("TRY"));
-            var et = new Extraction(new XElement("Extraction", new XElement("BaseDate", new XAttribute("TermOfMonths", 1), baseDate.ToString("yyyy-MM-dd")),
+            var et = new Extraction(new XElement("Extraction", new XElement("BaseDate", new XAttribute("TermOfMonths", 1), (start ?? baseDate).ToString("yyyy-MM-dd")),
                 new XElement("TargetItems", items.Select(r => new XElement("Item", new XAttribute("Name", r))))));
             conf.SetETLParam(et.Serialize(Login("Bom6Archive", archivePort)));
             conf.SetETLParam(new Transformation(new XElement("Transformation", new XElement("SamplingInterval", 15),
@@ -221,6 +221,17 @@ namespace ReportETL.Tests
             WriteConfig("Bom6ReportFail", 12, new[] { Cpu }, closed);
             Assert.Equal(-1, RunMain());
             Assert.Contains("Extraction Server Open Fail", File.ReadAllText(errLog));
+        }
+
+        [Fact]
+        public void BaseDateStillToComeLoadsNothingAndSucceeds()
+        {
+            // No term has begun yet, so the term list is empty.
+            string errLog = Path.Combine(BomETLConfigure.GetBFDLogsDir(), "ReportETL_Error.log");
+            File.Delete(errLog);
+            WriteConfig("Bom6ReportLater", 12, new[] { Cpu }, null, baseDate.AddYears(1));
+            Assert.Equal(0, RunMain());
+            Assert.False(File.Exists(errLog));
         }
     }
 }

@@ -79,9 +79,9 @@ namespace Common
         }
 
         /// <summary>
-        /// Rebuilds arguments in the same "-name:value" form that ParseCommandLine reads. A null
-        /// value gives a bare "-name"; a value with a space or quote is wrapped whole in quotes
-        /// with inner quotes escaped.
+        /// Rebuilds arguments in the same "-name:value" form that ParseCommandLine reads; values of
+        /// the empty name are written alone. A null value gives a bare "-name"; a value with a
+        /// space or quote is wrapped whole in quotes with inner quotes escaped.
         /// </summary>
         public string CreateCommandLine()
         {
@@ -97,15 +97,11 @@ namespace Common
                         sb.Append( param );
                     }else{
                         if( value.Contains( " " ) || value.Contains( "\"" ) ){//パスにスペースがあると引数が分割されてしまうため引用符で囲む
-                            sb.Append( "\"-" );
-                            sb.Append( param );
-                            sb.Append( ":" );
+                            sb.Append( param.Length > 0 ? "\"-" + param + ":" : "\"" );
                             sb.Append( value.Replace( "\"", "\\\"" ) );
                             sb.Append( "\"" );
                         }else{
-                            sb.Append( "-" );
-                            sb.Append( param );
-                            sb.Append( ":" );
+                            sb.Append( param.Length > 0 ? "-" + param + ":" : "" );
                             sb.Append( value );
                         }
                     }
@@ -117,9 +113,9 @@ namespace Common
         private void ParseCommandLine (string[] args)
         {
             #region -(hyphen) is not included in result strings.
-            // Group 1 is the name after the hyphen, up to a space or colon; group 2 is everything
-            // after an optional colon. For "-sr", the name is "sr" and the value is empty.
-            Regex regex = new Regex (@"-([^ :]+)(?::)?(.*)");
+            // Group 1 is the name after a leading hyphen, up to a space or colon; group 2 is
+            // everything after an optional colon. For "-sr", the name is "sr" and the value is empty.
+            Regex regex = new Regex (@"^-([^ :]+)(?::)?(.*)");
             string paramName = "";
 
             foreach (string arg in args) {

@@ -115,10 +115,15 @@ namespace ReportETL
                 return -2;
             }
             Log.Logger.Instance.Trace(lTerm.Count.ToString());
+            // No term has begun yet (a base date in the future): nothing to load.
+            if (lTerm.Count == 0)
+            {
+                close(ref ra, ref aa);
+                return 0;
+            }
 
             // The range is taken before future terms are removed, so instances are fetched across
-            // every defined term. Min and Max throw on an empty list, and that happens outside the
-            // try block.
+            // every defined term.
             var minStart = lTerm.Min(r => r.StartDate);
             var maxEnd = lTerm.Max(r => r.EndDate);
             //due to the expected time as of when all the substitution work was completed
@@ -157,9 +162,7 @@ namespace ReportETL
                     if (int.MinValue == termId)
                     {
                         Log.Logger.Instance.Error("TermId Updating Fail...");
-                        // LastErrMsg is not set before this point, so the exception carries the
-                        // message of an earlier failure, or null.
-                        throw new Exception(LastErrMsg);
+                        throw new Exception(ra.LastErrorMsg);
                     }
 
                     // Each instance starts with an empty inventory list so that GetInventory has a

@@ -158,9 +158,14 @@ namespace ReportETL
                         Log.Logger.Instance.Trace(e.Message);
                     }
                 }
-                // This move has no catch, so a failure here escapes Main as an unhandled
-                // exception.
-                File.Move(logFileName, errrLogName);
+                try
+                {
+                    File.Move(logFileName, errrLogName);
+                }
+                catch (Exception e)
+                {
+                    Log.Logger.Instance.Trace(e.Message);
+                }
             }
             else
             {

@@ -125,6 +125,30 @@ namespace ReportPrinter.Tests
             Assert.Contains("Other design 3", text);
         }
 
+        [Fact]
+        public void OutTakesAHyphenatedPartAfterASpaceAndABareName()
+        {
+            // An unquoted "-out:<dir>/my rep-1/HOST_202611" arrives as two arguments.
+            string output;
+            int rc = Run(out output, "-l:TRY", "-iid:1", "-hid:3", "-frx:Sample.frx", "-out:" + Path.Combine(dir, "my"), "rep-1/HOST_202611");
+            Assert.True(rc == 0, output);
+            Assert.True(File.Exists(Path.Combine(dir, "my rep-1", "HOST_202611_Sample.pdf")));
+
+            // A name without a folder is written into the working folder.
+            string cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = dir;
+            try
+            {
+                rc = Run(out output, "-l:TRY", "-iid:1", "-hid:3", "-frx:Sample.frx", "-out:HOST_202612");
+            }
+            finally
+            {
+                Environment.CurrentDirectory = cwd;
+            }
+            Assert.True(rc == 0, output);
+            Assert.True(File.Exists(Path.Combine(dir, "HOST_202612_Sample.pdf")));
+        }
+
         [Theory]
         [InlineData(1, "-l:XYZ", "l:ライセンスキーが不正です。")]
         [InlineData(1, "-frx:Missing.frx", "Missing.frx")]

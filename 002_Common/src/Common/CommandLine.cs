@@ -147,17 +147,13 @@ namespace Common
                         if (val.Contains(" ") || val.Contains("\""))
                         {
                             // ダブルコートで囲む
-                            sb.Append("\"-");
-                            sb.Append(name);
-                            sb.Append(":");
+                            sb.Append(name.Length > 0 ? "\"-" + name + ":" : "\"");
                             sb.Append(val.Replace("\"", "\\\""));
                             sb.Append("\"");
                         }
                         else
                         {
-                            sb.Append("-");
-                            sb.Append(name);
-                            sb.Append(":");
+                            sb.Append(name.Length > 0 ? "-" + name + ":" : "");
                             sb.Append(val);
                         }
                     }
@@ -178,10 +174,10 @@ namespace Common
         /// <param name="args"></param>
         private void ParseCommandLine(string[] args)
         {
-            // A name is the text after '-' up to the first space or colon; an optional colon
-            // follows and the rest is the value. "-out:a:b" gives name "out" and value "a:b", and
+            // A name is the text after a leading '-' up to the first space or colon; an optional
+            // colon follows and the rest is the value. "-out:a:b" gives name "out" and value "a:b", and
             // "-v" gives name "v" and an empty value.
-            Regex mr = new Regex(@"-([^ :]+)(?::)?(.*)");
+            Regex mr = new Regex(@"^-([^ :]+)(?::)?(.*)");
 
             // A bare value before any named argument is filed under this initial name.
             string lastName = "";           // 直前の名前

@@ -139,12 +139,16 @@ namespace Common
             FrxPaths = new List<string>();
             OutPath = string.Empty;
             Mode = OUTPUTMODE.PDF;
-            // RDB is only created for the BOMW6 product, so for other products it stays null until
-            // LoadConf assigns it. ParseArgument and ToPrinterCommandLine dereference RDB
+            // Other products start from an empty Loading's connection, as LoadConf gives them when
+            // the configuration holds none. ParseArgument and ToPrinterCommandLine dereference RDB
             // unconditionally.
             if (product.Equals("BOMW6"))
             {
                 RDB = new DbConnectInfo("Bom6Report");
+            }
+            else
+            {
+                RDB = new DbConnectInfo(new Loading());
             }
 
             EXTDB = new DbConnectInfo("ExtraUserDB");
@@ -420,9 +424,10 @@ namespace Common
             if (command.HasParam(Property.PARAM_OUT_PATH))
             {
                 this.OutPath = command.GetValue(Property.PARAM_OUT_PATH);
-                // GetDirectoryName returns null for a root path and throws on invalid characters,
-                // and neither case is caught here.
-                string tpath = Path.GetDirectoryName(OutPath);
+                // Resolved first, so a bare file name gives the working folder. GetDirectoryName
+                // returns null for a root path and throws on invalid characters, and neither case
+                // is caught here.
+                string tpath = Path.GetDirectoryName(Path.GetFullPath(OutPath));
                 if (!Directory.Exists(tpath))
                 {
                     try

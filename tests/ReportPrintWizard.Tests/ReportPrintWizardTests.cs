@@ -101,6 +101,22 @@ namespace ReportPrintWizard.Tests
             return dir;
         }
 
+        /// <summary>The first and the third copy of an output name already in the folder.</summary>
+        public static void Taken(string dir)
+        {
+            foreach (string name in new[] { "HOST_SQL_01_202601_Sample.pdf", "HOST_SQL_01_202601(3)_Sample.pdf" })
+            {
+                File.WriteAllText(Path.Combine(dir, name), "old");
+            }
+        }
+
+        public static void CheckTaken(string dir)
+        {
+            Assert.Equal(new[] { "HOST_SQL_01_202601(2)_Sample.pdf", "HOST_SQL_01_202601(3)_Sample.pdf", "HOST_SQL_01_202601(4)_Sample.pdf",
+                "HOST_SQL_01_202601_Sample.pdf", "WEB01_202601_Sample.pdf" }, Files(dir));
+            Assert.Equal("old", File.ReadAllText(Path.Combine(dir, "HOST_SQL_01_202601(3)_Sample.pdf")));
+        }
+
         public static string[] Files(string dir)
         {
             return Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(r => r, StringComparer.Ordinal).ToArray();
@@ -155,6 +171,12 @@ namespace ReportPrintWizard.Tests
             Assert.Equal(firstDay, (string)XElement.Load(conf).Descendants("License").Single().Attribute("Activated"));
             Assert.Contains("WEB01_202601(2)_Sample.pdf", ReportDbFixture.Files(outDir));
             Assert.Equal(6, ReportDbFixture.Files(outDir).Length);
+
+            // Numbered names already on disk are skipped by both passes: (3) is kept, the second instance gets (4).
+            string taken = ReportDbFixture.NewOutDir();
+            ReportDbFixture.Taken(taken);
+            Assert.Equal(0, db.Silent("-l:TRY -hid:-1 -iid:-1 -out:" + taken));
+            ReportDbFixture.CheckTaken(taken);
 
             // One instance of a chosen term.
             string one = ReportDbFixture.NewOutDir();
@@ -219,6 +241,17 @@ namespace ReportPrintWizard.Tests
             Assert.Empty(prop.InstanceSetupIds);
             Assert.Equal(new[] { "frx", "m" }, prop.ErrorMessages.Keys.OrderBy(r => r).ToArray());
 
+            // A value with a hyphen after a space stays with its option; a bare folder name is the working folder's.
+            prop = new WizardProperty();
+            Assert.True(prop.ParseArgument(new[] { "-s", "-l:TRY", "-hid:3", "-iid:7", "-frx:Sample.frx", "-out:my", "rep-x" }));
+            Assert.Equal("my rep-x", prop.OutPath);
+
+            // An id that is no number (its messages dropped by the wizard) and two missing designs.
+            prop = new WizardProperty();
+            Assert.False(prop.ParseArgument(new[] { "-s", "-l:TRY", "-hid:3", "-iid:x", "-frx:None.frx", "-frx:None2.frx", "-out:/tmp/x" }));
+            Assert.Equal("frx", prop.ErrorMessages.Keys.Single());
+            Assert.Equal(2, prop.ErrorMessages["frx"].Split('\n').Length);
+
             // Without -s the wizard starts whatever the arguments say.
             Assert.True(new WizardProperty().ParseArgument(new[] { "-m:doc" }));
         }
@@ -240,6 +273,7 @@ namespace ReportPrintWizard.Tests
         {
             ReportDbFixture.Licence(null);
             string outDir = ReportDbFixture.NewOutDir();
+            ReportDbFixture.Taken(outDir);
             var seen = new List<string>();
             var sorted = new List<string>();
             string terms = null, done = null, version = null;
@@ -330,8 +364,7 @@ namespace ReportPrintWizard.Tests
             Assert.Equal("3/3 3 帳票の出力が完了しました。", done);
             // The empty licence key activated the evaluation licence.
             Assert.EndsWith("評価版 有効期限:" + DateTime.Today.AddDays(30).ToString("yyyy/MM/dd"), version);
-            Assert.Equal(new[] { "HOST_SQL_01_202601(2)_Sample.pdf", "HOST_SQL_01_202601_Sample.pdf", "WEB01_202601_Sample.pdf" },
-                ReportDbFixture.Files(outDir));
+            ReportDbFixture.CheckTaken(outDir);
 
             // A second start begins with the choices saved on the confirmation screen.
             var again = new WizardProperty();
@@ -343,6 +376,21 @@ namespace ReportPrintWizard.Tests
 
 
 
+
+        [Fact]
+        public void PrintThreadRunsAgainInTheSameProcess()
+        {
+            ReportDbFixture.Licence(0);
+            var prop = new WizardProperty { HistoryId = db.OldTerm, OutPath = ReportDbFixture.NewOutDir() };
+            prop.InstanceSetupIds.Add(13, "WEB01_202601");
+            prop.FrxPaths.Add(Path.Combine(prop.DesignDir, "Sample.frx"));
+            var codes = new List<int>();
+            var t = new Thread(() => { for (int i = 0; i < 2; i++) codes.Add(new Threading.PrintThread(prop).Run()); }) { IsBackground = true };
+            t.Start();
+            Assert.True(t.Join(TimeSpan.FromMinutes(1)));
+            Assert.Equal(new[] { 0, 0 }, codes);
+            Assert.Equal(new[] { "WEB01_202601_Sample.pdf" }, ReportDbFixture.Files(prop.OutPath));
+        }
 
         const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
         static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, Private).GetValue(o);
@@ -445,9 +493,17 @@ namespace ReportPrintWizard.Tests
                 up(-1);
                 aggregate.Checked = false;
                 up(1);
+                // Unchecking the folder removes its two rows at once: the row after them moves up by two.
+                check("Sample", true);
+                check("Order", false);
+                up(-1);
+                check("b", true);
+                check("a", true);
+                check("Sample", false);
+                up(-1);
             });
             Directory.Delete(dir, true);
-            Assert.Equal(new[] { "True 0c,1a", "True 0c,1b,2a", "True 0b,1a", "False 0b,1a" }, rows);
+            Assert.Equal(new[] { "True 0c,1a", "True 0c,1b,2a", "True 0b,1a", "False 0b,1a", "False 0.", "False 0b,1a" }, rows);
             Assert.Equal(new[] { frx[1], frx[0] }, prop.FrxPaths);
             Assert.False(prop.IsAggregateDesign);
         }

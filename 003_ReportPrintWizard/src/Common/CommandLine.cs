@@ -90,17 +90,13 @@ namespace Common
                     {
                         if (value.Contains(" ") | value.Contains("\""))
                         {
-                            cmd.Append("\"-");
-                            cmd.Append(key);
-                            cmd.Append(":");
+                            cmd.Append(key.Length > 0 ? "\"-" + key + ":" : "\"");
                             cmd.Append(value.Replace("\"", "\\\""));
                             cmd.Append("\"");
                         }
                         else
                         {
-                            cmd.Append("-");
-                            cmd.Append(key);
-                            cmd.Append(":");
+                            cmd.Append(key.Length > 0 ? "-" + key + ":" : "");
                             cmd.Append(value);
                         }
                     }
@@ -118,9 +114,9 @@ namespace Common
 
         private void ParseCommandLine(string[] args) 
         {
-            // Group 1 is the key up to the first space or colon; group 2 is everything after the
-            // optional colon, e.g. "-frx:a:b.frx" gives key "frx" and value "a:b.frx".
-            Regex r = new Regex(@"-([^ :]+)(?::)?(.*)");
+            // Group 1 is the key after a leading dash up to the first space or colon; group 2 is
+            // everything after the optional colon, e.g. "-frx:a:b.frx" gives key "frx" and value "a:b.frx".
+            Regex r = new Regex(@"^-([^ :]+)(?::)?(.*)");
 
             // Key survives across iterations, so an argument without a leading dash is added as
             // another value of the previous key, or of key "" if none came before.

@@ -364,9 +364,9 @@ namespace Common
             if(cms.HasParam(PARAM_OUT_PATH))
             {
                 OutPath = cms.GetValue(PARAM_OUT_PATH);
-                // OutPath is treated as a file: its parent directory is created and an existing
-                // file of that name is deleted.
-                var dir = Path.GetDirectoryName(OutPath);
+                // OutPath is treated as a file: its parent directory (the working folder for a
+                // bare name) is created and an existing file of that name is deleted.
+                var dir = Path.GetDirectoryName(Path.GetFullPath(OutPath));
                 if(!Directory.Exists(dir))
                 {
                     try
@@ -588,20 +588,27 @@ namespace Common
         protected void SetInvalid(string key, string value)
         {
             string msg = String.Format(InvalidMsgFormat, key, value);
-            // Dictionary.Add throws if the same key is recorded twice, so each option may add only
-            // one message.
-            ErrorMessages.Add(key, msg);
+            AddMessage(key, msg);
         }
 
         protected void SetNotSpecified(string key)
         {
             string msg = String.Format(NotSpecifiedMsgFormat, key);
-            ErrorMessages.Add(key, msg);
+            AddMessage(key, msg);
         }
 
         protected void SetException(string key, string msg)
         {
-            ErrorMessages.Add(key, msg);
+            AddMessage(key, msg);
+        }
+
+        /// <summary>
+        /// A second message for the same option is appended on a new line.
+        /// </summary>
+        private void AddMessage(string key, string msg)
+        {
+            string current;
+            ErrorMessages[key] = ErrorMessages.TryGetValue(key, out current) ? current + Environment.NewLine + msg : msg;
         }
     }
 }

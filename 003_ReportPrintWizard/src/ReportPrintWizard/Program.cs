@@ -84,7 +84,7 @@ namespace ReportPrintWizard
 
                 ReportETLConfigure.Log.Logger.Instance.Error(msg);
 
-                if (prop != null && !prop.IsSilent)
+                if (!hasparamS)
                 {
                     System.Windows.Forms.MessageBox.Show(null, msg, Properties.Resources.Type_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
@@ -205,7 +205,14 @@ namespace ReportPrintWizard
                         ReportETLConfigure.Log.Logger.Instance.Trace(e.Message);
                     }
                 }
-                File.Move(logFileName, errrLogName);
+                try
+                {
+                    File.Move(logFileName, errrLogName);
+                }
+                catch (Exception e)
+                {
+                    ReportETLConfigure.Log.Logger.Instance.Trace(e.Message);
+                }
             }
             else
             {

@@ -245,7 +245,7 @@ namespace ReportPrintWizard.Threading
                 string fmt = string.Format("[{0}] {1} {2}", tid, pfx, msg);
 
                 //間接的にconsole出力するコールバックはThreadPoolで実施する！ほかCBあるので注意
-                if (progCB != null) {
+                if (progInfoCB != null) {
                     ThreadPool.QueueUserWorkItem(progInfoCB, fmt);
                 } else {
                     ReportETLConfigure.Log.Logger.Instance.Info(msg);
@@ -262,8 +262,10 @@ namespace ReportPrintWizard.Threading
         {
             PrintThread.ProgressLogger.Instance.SetParam(ReportETLConfigure.Log.Logger.lv);
             // All state below is static. A new PrintThread replaces the items and callbacks of any
-            // earlier one, and the counters are not reset here.
+            // earlier one and starts its counters and flags anew.
             MaxThreadNum = Properties.Settings.Default.ThreadMax;
+            postNum = terminateNum = workNum = retCode = 0;
+            isThreadAbort = false;
 
             Prop = prop;      // 引数に与えられたプロパティを格納
             iids = prop.InstanceSetupIds; //受渡の利便のためにクラス変数を作成

@@ -63,20 +63,23 @@ namespace ReportPrintWizard.Threading
                 ReportETLConfigure.Log.Logger.Instance.Trace(si.Arguments);
                 using (Process p = System.Diagnostics.Process.Start(si))
                 {
+                    // Both pipes are drained while it runs, so a full pipe cannot block the process.
+                    p.BeginErrorReadLine();
+                    string output = p.StandardOutput.ReadToEnd();
                     p.WaitForExit();
                     string sout = string.Empty;
                     if (!p.ExitCode.Equals(0))
                     {
                         // Continuation lines are indented by four spaces so they nest under the
                         // result line. For example, "a\r\nb" becomes "a\r\n    b".
-                        sout = p.StandardOutput.ReadToEnd().Replace("\r\n","\r\n    ").TrimEnd();
+                        sout = output.Replace("\r\n","\r\n    ").TrimEnd();
                         // The failure form is [×:exit code][out path][output][arguments]. Its
                         // prefix marks it as failed in PrintThread.
                         ret = string.Format("[×:{0}][{1}][{2}][{3}]", p.ExitCode, OutPath, sout, si.Arguments);
                     }
                     else
                     {
-                        sout = p.StandardOutput.ReadToEnd().Replace("\r\n", "\r\n    ").TrimEnd();
+                        sout = output.Replace("\r\n", "\r\n    ").TrimEnd();
                         if (string.IsNullOrEmpty(sout))
                         {
                             // The "[○" prefix is what PrintThread.CallBackTerminated treats as

@@ -301,10 +301,10 @@ namespace ReportPrintWizard.UI
             this.labelTermEnd.Text = this.Ed.Date.ToString("yyyy/MM/dd");
             try
             {
-                // Single throws when no term, or more than one term, has exactly these start and
-                // end dates. In that case the error is logged, the selection is reset to
-                // int.MinValue and the exception is rethrown.
-                this.SelectedTermId = this.Terms.Values.Where(r => r.StartDate.Date.Equals(this.Sd) && r.EndDate.Date.Equals(this.Ed)).Single().TermId;
+                // First throws when no term has exactly these start and end dates. In that case the
+                // error is logged, the selection is reset to int.MinValue and the exception is
+                // rethrown.
+                this.SelectedTermId = this.Terms.Values.Where(r => r.StartDate.Date.Equals(this.Sd) && r.EndDate.Date.Equals(this.Ed)).First().TermId;
             }
             catch (Exception ex)
             {

@@ -559,7 +559,7 @@ namespace ReportPrintWizard.UI
             }
             else if ( diff > 0 )
             {
-                bool reOrder = false;
+                int removed = 0;
                 foreach ( ListViewItem item in listViewDesigns.Items.Cast<ListViewItem>().ToList() )
                 {
                     string path = item.SubItems[1].Text;
@@ -567,16 +567,16 @@ namespace ReportPrintWizard.UI
                     if ( SelectedDesigns.Contains( path ).Equals( false ) )
                     {
                         listViewDesigns.Items.Remove( item );
-                        reOrder = true;
+                        removed++;
                     }
                     else
                     {
-                        if ( reOrder )
+                        if ( removed > 0 )
                         {
-                            // Rows after a removed row shift their number down by one.
+                            // Rows after removed rows shift their number down by that many.
                             int no = 0;
                             Extentions.ToInt( item.SubItems[0].Text , ref no );
-                            item.SubItems[0].Text = ( no - 1 ).ToString();
+                            item.SubItems[0].Text = ( no - removed ).ToString();
                         }
                     }
                 }

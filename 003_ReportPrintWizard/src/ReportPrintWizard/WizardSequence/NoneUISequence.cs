@@ -374,7 +374,7 @@ namespace ReportPrintWizard.WizardSequence
                                     while (number < max)
                                     {
                                         string tmp = eq.SetNo(filename, number);
-                                        if (rename.Contains(tmp, eq))
+                                        if (rename.Contains(tmp, eq) || exists.Contains(tmp + ext, eq))
                                         {
                                         }
                                         else
@@ -387,7 +387,7 @@ namespace ReportPrintWizard.WizardSequence
                                 }
 
                                 //Xが超える場合はデフォルトで
-                                if (number.Equals(max))
+                                if (number.Equals(max) && (exists.Contains(filename + ext, eq) || rename.Contains(filename, eq)))
                                 {
                                     string tmp = eq.SetNo(filename, number);
                                     filename = tmp;

@@ -170,15 +170,15 @@ namespace ReportPrintWizard.WizardSequence
                         //同一filename(拡張子なし)があるか
                         List<string> list2 = this.Prop.InstanceSetupIds.Values.ToList();
                         // Second pass against names already given to earlier instances in this
-                        // loop. no carries over from the disk pass, so numbering continues from
-                        // where that pass stopped.
+                        // loop and the files on disk. no carries over from the disk pass, so
+                        // numbering continues from where that pass stopped.
                         if (list2.Contains(tempFileName, comparer))
                         {
                             while (no < max)
                             {
                                 string name = comparer.SetNo(tempFileName, no);
                                 //追加済みのファイル
-                                if (list2.Contains(name, comparer))
+                                if (list2.Contains(name, comparer) || list.Contains(name + ext, comparer))
                                 {
                                     //過去に追加済み
                                 }
@@ -192,9 +192,9 @@ namespace ReportPrintWizard.WizardSequence
                             }
                             //重複許可しない場合、限界まで抜けっぱなしとなる
                         }
-                        // Both loops ran out. The limit number is applied without any further
-                        // check against existing names.
-                        if (no == max)
+                        // Both loops ran out on a name still taken. The limit number is applied
+                        // without any further check against existing names.
+                        if (no == max && (list.Contains(tempFileName + ext, comparer) || list2.Contains(tempFileName, comparer)))
                         {
                             string overname = comparer.SetNo(tempFileName, no);
                             tempFileName = overname;

@@ -72,9 +72,9 @@ namespace Wizard.UI.Custom
         
         public struct RECT32
         {
-            public int right;
-            public int top;
             public int left;
+            public int top;
+            public int right;
             public int bottom;
         }
 

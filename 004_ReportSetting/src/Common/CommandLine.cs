@@ -137,17 +137,13 @@ namespace Common
                         // escaped. For example, name p with value a "b" gives "-p:a \"b\"".
                         if (value.Contains(" ") | value.Contains("\""))
                         {
-                            commandLine.Append("\"-");
-                            commandLine.Append(key);
-                            commandLine.Append(":");
+                            commandLine.Append(key.Length > 0 ? "\"-" + key + ":" : "\"");
                             commandLine.Append(value.Replace("\"", "\\\""));
                             commandLine.Append("\"");
                         }
                         else
                         {
-                            commandLine.Append("-");
-                            commandLine.Append(key);
-                            commandLine.Append(":");
+                            commandLine.Append(key.Length > 0 ? "-" + key + ":" : "");
                             commandLine.Append(value);
                         }
 
@@ -172,9 +168,9 @@ namespace Common
         /// <param name="args">コマンドライン引数</param>
         private void ParseCommandLine(string[] args)
         {
-            // The name runs from the dash up to a space or colon, and the colon is optional. "-v"
-            // gives name v with value "", and "-out:c:\x" gives name out with value c:\x.
-            Regex paramRegx = new Regex("-([^ :]+)(?::)?(.*)");
+            // The name runs from a leading dash up to a space or colon, and the colon is optional.
+            // "-v" gives name v with value "", and "-out:c:\x" gives name out with value c:\x.
+            Regex paramRegx = new Regex("^-([^ :]+)(?::)?(.*)");
 
             // Carried across iterations, so an argument without a dash is added to the preceding
             // name, or under "" before any name. "-f a b" gives f: "", "a", "b".

@@ -132,7 +132,7 @@ namespace ReportETL
             //In that case, exclude the following terms from calculation.
             lTerm.RemoveAll(r => r.StartDate > Now);
             #endregion
-            #region ProcesData
+            #region ProcessData
             List<BomInstanceDATA> lInstance = new List<BomInstanceDATA>();
             try
             {
@@ -191,11 +191,11 @@ namespace ReportETL
                     {
                         foreach (var item in et.TargetItems)
                         {
-                            Dictionary<int, List<SummaryDATA>> idsmry = new Dictionary<int, List<SummaryDATA>>();
+                            Dictionary<int, List<SummaryDATA>> itemSmry = new Dictionary<int, List<SummaryDATA>>();
                             //make summaries of BomInstance.
-                            if (aa.CreateSummaries(ref lInstance, termId, term.StartDate, item, ref idsmry))
+                            if (aa.CreateSummaries(ref lInstance, termId, term.StartDate, item, ref itemSmry))
                             {
-                                foreach (var row in idsmry)
+                                foreach (var row in itemSmry)
                                 {
                                     if (!idSmry.ContainsKey(row.Key))
                                     {
@@ -206,8 +206,8 @@ namespace ReportETL
                                         // Only summaries not already held for the instance are
                                         // added, so stored progress isn't duplicated by a second
                                         // item.
-                                        var tmpsmry = row.Value.Except(idSmry[row.Key]);
-                                        foreach (var summary in tmpsmry)
+                                        var newSmry = row.Value.Except(idSmry[row.Key]);
+                                        foreach (var summary in newSmry)
                                         {
                                             idSmry[row.Key].Add(summary);
                                         }
@@ -274,10 +274,7 @@ namespace ReportETL
                     foreach (var pair in idSmry)
                     { int instanceId = pair.Key;
                         var lsmry = pair.Value;
-                        var lsmry2 = lsmry; //End Of Term
-                        // lsmry2 is the same list object as lsmry, so GetData fills the summaries
-                        // in place.
-                        if (!aa.GetData(term.StartDate, term.EndDate, ref lsmry2))
+                        if (!aa.GetData(term.StartDate, term.EndDate, ref lsmry))
                         {
                             Log.Logger.Instance.Error(aa.LastErrorMsg);
                         }
@@ -291,7 +288,7 @@ namespace ReportETL
                                 Log.Logger.Instance.Error(ra.LastErrorMsg);
                                 continue;
                             }
-                            foreach (var smry in lsmry2)
+                            foreach (var smry in lsmry)
                             {
                                 ReportDATA rec;
                                 if (smry.Tag is EventLog) //계산하지 않는 방식으로 가자. 항셔 이벤트는 툭 터져나와 줌. 처리 불필요.
@@ -309,8 +306,7 @@ namespace ReportETL
                                     }
                                     // et.Interval must have a value here; otherwise .Value throws
                                     // and aborts the whole run.
-                                    var bdat = smry.Sampling(et.Interval.Value);
-                                    rec = bdat;
+                                    rec = smry.Sampling(et.Interval.Value);
                                 }
 
                                 if (!rec.NewRecordCount.Equals(0L))

@@ -28,7 +28,7 @@ namespace ReportETL
             // The timestamp in the name gives each run its own log, so a run never appends to an
             // earlier one.
             string logname = "ReportETL_" + DateTime.Now.ToString("yyyyMMdd-HHmmss") + ".log";
-            string errrName = "ReportETL_Error.log";
+            string errName = "ReportETL_Error.log";
 
             string logFile = string.Empty;
             if (!string.IsNullOrEmpty(dir))
@@ -45,7 +45,7 @@ namespace ReportETL
                 logFile = System.IO.Path.Combine(dir, logname);
             }
             // The error log has a fixed name, so only the most recent failed run's log is kept.
-            string errrLogFile = System.IO.Path.Combine(dir, errrName);
+            string errLogFile = System.IO.Path.Combine(dir, errName);
 
             // The logger must be initialised before any step below writes to it, including the
             // failure paths that call LogFinally.
@@ -65,7 +65,7 @@ namespace ReportETL
             {
                 Log.Logger.Instance.Exception(e.Message);
                 ret = -1;
-                LogFinally(false, logFile, errrLogFile);
+                LogFinally(false, logFile, errLogFile);
                 return ret;
             }
 
@@ -77,14 +77,14 @@ namespace ReportETL
                 {
                     Log.Logger.Instance.Error("");
                     ret = -2;
-                    LogFinally(false, logFile, errrLogFile);
+                    LogFinally(false, logFile, errLogFile);
                     return ret;
                 }
             }
             catch (Exception e)
             {
                 Log.Logger.Instance.Exception(e.Message);
-                LogFinally(false, logFile, errrLogFile);
+                LogFinally(false, logFile, errLogFile);
                 return -200;
             }
 
@@ -102,7 +102,7 @@ namespace ReportETL
             {
                 Log.Logger.Instance.Exception(e.Message);
                 ret = -3;
-                LogFinally(false, logFile, errrLogFile);
+                LogFinally(false, logFile, errLogFile);
                 return ret;
             }
 
@@ -115,7 +115,7 @@ namespace ReportETL
             {
                 Log.Logger.Instance.Exception(e.Message);
                 ret = -4;
-                LogFinally(false, logFile, errrLogFile);
+                LogFinally(false, logFile, errLogFile);
                 return ret;
             }
 
@@ -128,7 +128,7 @@ namespace ReportETL
                 Log.Logger.Instance.Error("result = " + etl.LastErrMsg);
             }
 
-            LogFinally(ret.Equals(0), logFile, errrLogFile);
+            LogFinally(ret.Equals(0), logFile, errLogFile);
             return ret;
         }
 
@@ -136,7 +136,7 @@ namespace ReportETL
         /// Keeps the run log as the error log on failure and deletes it on success. Nothing is done
         /// when the run log was never created.
         /// </summary>
-        static void LogFinally(bool isSuccess, string logFileName, string errrLogName)
+        static void LogFinally(bool isSuccess, string logFileName, string errLogName)
         {
             if(!File.Exists(logFileName))
             {
@@ -147,11 +147,11 @@ namespace ReportETL
             {
                 // An earlier error log is deleted first because File.Move throws when the target
                 // already exists.
-                if (File.Exists(errrLogName))
+                if (File.Exists(errLogName))
                 {
                     try
                     {
-                        File.Delete(errrLogName);
+                        File.Delete(errLogName);
                     }
                     catch (Exception e)
                     {
@@ -160,7 +160,7 @@ namespace ReportETL
                 }
                 try
                 {
-                    File.Move(logFileName, errrLogName);
+                    File.Move(logFileName, errLogName);
                 }
                 catch (Exception e)
                 {

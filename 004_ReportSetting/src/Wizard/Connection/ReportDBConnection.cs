@@ -27,8 +27,7 @@ namespace Wizard.Connection
             get {
                 // A null accessor counts as closed, so this is false before the first connect and
                 // after any disconnect.
-                bool ret = (null == reportDB ? false : reportDB.IsOpen);
-                return ret;
+                return null == reportDB ? false : reportDB.IsOpen;
             }
         }
         public ReportDBConnection()
@@ -120,7 +119,7 @@ namespace Wizard.Connection
         /// </summary>
         /// <param name="tds">ターム一覧</param>
         /// <returns>成功:true 失敗:false</returns>
-        public bool DbGetTermmList(ref List<TermDATA> tds)
+        public bool DbGetTermList(ref List<TermDATA> tds)
         {
             bool ret = true;
             try

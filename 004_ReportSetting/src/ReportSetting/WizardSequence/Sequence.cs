@@ -378,7 +378,7 @@ namespace ReportSetting.WizardSequence
                 UISequence current = this;
 
                 // The loop ends only when a step returns a sequence with IsTerminate set, which
-                // TerminateUI presumably marks.
+                // only TerminateUI has.
                 while (false == current.IsTerminate)
                 {
                     Logger.Instance.Trace(string.Empty);

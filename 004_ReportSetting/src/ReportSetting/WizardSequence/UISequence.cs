@@ -65,7 +65,7 @@ namespace ReportSetting.WizardSequence
             get
             {
                 // TerminateUIに到達したときのみMainUI.Executeのループが終わる
-                return (this is TerminateUI) ? true : false;
+                return this is TerminateUI;
             }
         }
 

@@ -92,11 +92,11 @@ namespace ReportSetting.WizardSequence
             // The checks run in order: server, then name, then plain user. Only the first empty
             // field is reported. The password is never checked here, so an empty password is
             // accepted.
-            if (!string.IsNullOrEmpty((info).Server))
+            if (!string.IsNullOrEmpty(info.Server))
             {
-                if (!string.IsNullOrEmpty((info).Name))
+                if (!string.IsNullOrEmpty(info.Name))
                 {
-                    if (!string.IsNullOrEmpty((info).UserPlain))
+                    if (!string.IsNullOrEmpty(info.UserPlain))
                     {
                         ret = true;
                     }

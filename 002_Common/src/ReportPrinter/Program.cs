@@ -127,8 +127,8 @@ namespace ReportPrinter
                         // failed.
                         strWork = item;
 
-                        string strRepotName = Path.GetFileNameWithoutExtension(item);
-                        strOutPath = prop.OutPath + "_" + strRepotName;
+                        string strReportName = Path.GetFileNameWithoutExtension(item);
+                        strOutPath = prop.OutPath + "_" + strReportName;
 
                         Report rpt = new Report();
                         try
@@ -159,7 +159,7 @@ namespace ReportPrinter
                     // This is false only until the first design prepares. Passed as Prepare's
                     // append flag, it starts the report fresh once, then adds each later design's
                     // pages to it.
-                    bool isFirstPass = false;
+                    bool append = false;
                     Report rpt = new Report();
                     try
                     {
@@ -171,8 +171,8 @@ namespace ReportPrinter
 
                             if (DesignPrepare(ref rpt, ref prop))
                             {
-                                rpt.Prepare(isFirstPass);
-                                isFirstPass = true;
+                                rpt.Prepare(append);
+                                append = true;
                             }
                         }
 
@@ -230,11 +230,11 @@ namespace ReportPrinter
                 // history_shortdate: "D:\out\rep_123456" gives "123456". The base OutPath is
                 // checked, not the per-design name built in execute, and a mismatch throws before
                 // any parameter is set.
-                Match outPath = System.Text.RegularExpressions.Regex.Match(prop.OutPath, ptOutPath);
+                Match outPathMatch = System.Text.RegularExpressions.Regex.Match(prop.OutPath, ptOutPath);
 
-                if (outPath.Success)
+                if (outPathMatch.Success)
                 {
-                    ShortDate = outPath.Groups["shortDate"].Value;
+                    ShortDate = outPathMatch.Groups["shortDate"].Value;
                 }
                 else
                 {
@@ -363,7 +363,7 @@ namespace ReportPrinter
         /// <returns></returns>
         private static bool Print(ref Report rpt, ref PrinterProperty prop, string outPath)
         {
-            bool iRet = false;
+            bool ret = false;
             ExportBase export = null;
             string strFilename = string.Empty;
 
@@ -401,7 +401,7 @@ namespace ReportPrinter
 
                 rpt.Export(export, strFilename);
 
-                iRet = true;
+                ret = true;
             }
             catch
             {
@@ -417,7 +417,7 @@ namespace ReportPrinter
                 }
             }
 
-            return iRet;
+            return ret;
         }
     }
 }

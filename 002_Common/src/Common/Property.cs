@@ -160,11 +160,11 @@ namespace Common
         /// The result is always true; cmd is left unchanged only if the inner overload returns
         /// false, which it never does.
         /// </summary>
-        public bool ToPrinterCommandLine(ref string cmd, int iid = 0)
+        public bool ToPrinterCommandLine(ref string cmd, int index = 0)
         {
             var ret = true;
             CommandLine command = new CommandLine();
-            if (ToPrinterCommandLine(ref command, iid))
+            if (ToPrinterCommandLine(ref command, index))
             {
                 cmd = command.CreateCommandLine();
             }

@@ -63,8 +63,8 @@ namespace ReportPrinter.Arguments
         #endregion parse args
 
         /// <summary>
-        /// It never calls Load on the configuration, so RDB keeps the value from the constructor
-        /// and is null for products other than BOMW6.
+        /// It never calls Load on the configuration, so RDB keeps the value from the constructor:
+        /// for products other than BOMW6, the connection of an empty Loading.
         /// </summary>
         public override bool LoadConf()
         {

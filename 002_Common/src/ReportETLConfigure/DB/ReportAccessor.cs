@@ -81,14 +81,14 @@ namespace ReportETLConfigure.DB
         /// <summary>
         /// Runs the query and hands its reader to the callback once; the callback reads the rows.
         /// </summary>
-        public virtual bool ExecuteRead(string sql, ExecuteReadCallback reader, ref List<object> records)
+        public virtual bool ExecuteRead(string sql, ExecuteReadCallback callback, ref List<object> records)
         {
             try
             {
                 using (var cmd = Command(sql))
-                using (var rd = cmd.ExecuteReader())
+                using (var reader = cmd.ExecuteReader())
                 {
-                    reader(rd, ref records);
+                    callback(reader, ref records);
                 }
                 return true;
             }

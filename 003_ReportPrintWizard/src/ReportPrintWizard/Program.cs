@@ -66,7 +66,7 @@ namespace ReportPrintWizard
             ReportETLConfigure.Log.Logger.Instance.Debug(string.Join(" ", args));
 
             Arguments.WizardProperty prop = null;
-            bool isSilent = false;
+            bool isArgumentValid = false;
             int ret = 0;
 
             // Check the arguments validation
@@ -94,7 +94,7 @@ namespace ReportPrintWizard
             }
 
             // Parse the arguments
-            isSilent = prop.ParseArgument(args);
+            isArgumentValid = prop.ParseArgument(args);
             ret = EXE_RETURN_SUCCESS;
 
 
@@ -124,7 +124,7 @@ namespace ReportPrintWizard
                 // The result of ParseArgument gates the run. When it is false, every collected
                 // error is logged, the form is never shown and the exit code is
                 // EXE_RETURN_ERROR_PARAMETER.
-                if (!isSilent)
+                if (!isArgumentValid)
                 {
                     foreach (var err in prop.ErrorMessages.Values)
                     {
@@ -133,7 +133,7 @@ namespace ReportPrintWizard
                     ret = EXE_RETURN_ERROR_PARAMETER;
                 }
 
-                if (isSilent)
+                if (isArgumentValid)
                 {
                     try
                     {
@@ -151,7 +151,7 @@ namespace ReportPrintWizard
                     catch (Exception e)
                     {
                         ReportETLConfigure.Log.Logger.Instance.Exception(e.Message);
-                        isSilent = false;
+                        isArgumentValid = false;
                         ret = EXE_RETURN_ERROR_OTHER;
                     }
                 }
@@ -180,8 +180,8 @@ namespace ReportPrintWizard
         /// </summary>
         /// <param name="isSuccess"></param>
         /// <param name="logFileName"></param>
-        /// <param name="errrLogName"></param>
-        private static void LogFinally(bool isSuccess, string logFileName, string errrLogName)
+        /// <param name="errLogName"></param>
+        private static void LogFinally(bool isSuccess, string logFileName, string errLogName)
         {
             // Without the "s" argument the log path is empty and File.Exists returns false, so
             // nothing is moved or deleted.
@@ -194,11 +194,11 @@ namespace ReportPrintWizard
             // failure is kept. A successful run's log is deleted.
             if (!isSuccess)
             {
-                if (File.Exists(errrLogName))
+                if (File.Exists(errLogName))
                 {
                     try
                     {
-                        File.Delete(errrLogName);
+                        File.Delete(errLogName);
                     }
                     catch (Exception e)
                     {
@@ -207,7 +207,7 @@ namespace ReportPrintWizard
                 }
                 try
                 {
-                    File.Move(logFileName, errrLogName);
+                    File.Move(logFileName, errLogName);
                 }
                 catch (Exception e)
                 {

@@ -19,16 +19,16 @@ namespace ReportPrintWizard.UI
         /// </summary>
         public static List<ListViewItem> FindSubItems( this ListView listView , string key , int index )
         {
-            List<ListViewItem> finded = new List<ListViewItem>();
+            List<ListViewItem> found = new List<ListViewItem>();
             foreach ( ListViewItem item in listView.Items )
             {
                 if ( item.SubItems[index].Text.Contains( key ) )
                 {
-                    finded.Add( item );
+                    found.Add( item );
                 }
             }
 
-            return finded;
+            return found;
         }
     }
 }

@@ -123,17 +123,17 @@ namespace ReportPrintWizard.UI
 
         // メインスレッドからの呼び出しであればそのまま
         // そうでなければ MethodInvoker 引数をInvokeして実行する
-        private void DoNecessaryInvoke( System.Windows.Forms.MethodInvoker callbackAciton )
+        private void DoNecessaryInvoke( System.Windows.Forms.MethodInvoker callbackAction )
         {
             // Worker callbacks arrive off the UI thread and must be marshalled. Calls already on
             // the UI thread run directly.
             if( this.InvokeRequired )
             {
-                this.Invoke( callbackAciton );
+                this.Invoke( callbackAction );
             }
             else
             {
-                callbackAciton();
+                callbackAction();
             }
         }
 

@@ -423,7 +423,7 @@ namespace ReportPrintWizard.UI
             Point p = new Point(msg.LParam.ToInt32() & 0xffff, (msg.LParam.ToInt32() >> 16) & 0xffff);
 
             // カーソルの相対位置
-            Point deltaCursolPoint = new Point(currentPosition.X - listViewSelectInstance.PointToScreen(p).X, currentPosition.Y - listViewSelectInstance.PointToScreen(p).Y);
+            Point deltaCursorPoint = new Point(currentPosition.X - listViewSelectInstance.PointToScreen(p).X, currentPosition.Y - listViewSelectInstance.PointToScreen(p).Y);
 
             // 右クリックされたヘッダ位置の座標を算出
             _selectedColumnHeader = null;
@@ -453,8 +453,8 @@ namespace ReportPrintWizard.UI
             // the cursor shifted by (moveRight - p.X, -menuHeight - p.Y). A click at x = 200 in
             // the second column opens the menu 60 px left of the cursor, above the click.
             p = listViewSelectInstance.PointToScreen(p);
-            p.X += deltaCursolPoint.X;
-            p.Y += deltaCursolPoint.Y;
+            p.X += deltaCursorPoint.X;
+            p.Y += deltaCursorPoint.Y;
 
             if (_selectedColumnHeader == columnHeaderInstanceName)
             {

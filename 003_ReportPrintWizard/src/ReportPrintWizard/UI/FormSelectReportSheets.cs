@@ -11,7 +11,7 @@ namespace ReportPrintWizard.UI
     /// </summary>
     internal class Descriptor
     {
-        public static string Extention
+        public static string Extension
         {
             get
             {
@@ -34,19 +34,19 @@ namespace ReportPrintWizard.UI
             private set;
         }
 
-        public bool IsDesginFile
+        public bool IsDesignFile
         {
             get;
             private set;
         }
 
         /// <summary>
-        /// IsDesginFile is true only for an existing file whose extension equals ".frx" exactly.
+        /// IsDesignFile is true only for an existing file whose extension equals ".frx" exactly.
         /// Folders and missing paths stay false.
         /// </summary>
         public Descriptor( string path )
         {
-            IsDesginFile = false;
+            IsDesignFile = false;
             DesignOutNo = int.MinValue;
             Path = path;
 
@@ -54,9 +54,9 @@ namespace ReportPrintWizard.UI
             {
                 if ( File.Exists( Path ) )
                 {
-                    if ( System.IO.Path.GetExtension( Path ).Equals( Extention ) )
+                    if ( System.IO.Path.GetExtension( Path ).Equals( Extension ) )
                     {
-                        IsDesginFile = true;
+                        IsDesignFile = true;
                     }
                 }
             }
@@ -250,7 +250,7 @@ namespace ReportPrintWizard.UI
             foreach ( TreeNode node in tnc )
             {
                 Descriptor desc = (Descriptor)node.Tag;
-                if ( node.Checked && desc.IsDesginFile )
+                if ( node.Checked && desc.IsDesignFile )
                 {
                     selected.Add( desc );
                 }
@@ -385,7 +385,7 @@ namespace ReportPrintWizard.UI
                     {
                         Descriptor nodeTag = node.Tag as Descriptor;
 
-                        if ( nodeTag.IsDesginFile )
+                        if ( nodeTag.IsDesignFile )
                         {
                             if ( nodeTag.Path.Equals( desc.Path ) )
                             {
@@ -427,7 +427,7 @@ namespace ReportPrintWizard.UI
 
                 // Only files whose extension equals ".frx" exactly are listed. They are added
                 // before subfolders, so they come first under each folder.
-                List<string> files = directoryInfo.GetFiles().Where( r => r.Extension.Equals( Descriptor.Extention ) ).Select( s => s.FullName ).ToList();
+                List<string> files = directoryInfo.GetFiles().Where( r => r.Extension.Equals( Descriptor.Extension ) ).Select( s => s.FullName ).ToList();
 
                 foreach ( string file in files )
                 {
@@ -596,7 +596,7 @@ namespace ReportPrintWizard.UI
             }
             else
             {
-                CheckAllChiledNode( e.Node );
+                CheckAllChildNode( e.Node );
 
                 CheckAllParentsNode( e.Node );
 
@@ -627,7 +627,7 @@ namespace ReportPrintWizard.UI
         /// Pushes the node's state down its whole subtree. The state is assigned only when it
         /// differs, to avoid extra AfterCheck events.
         /// </summary>
-        private void CheckAllChiledNode( TreeNode node )
+        private void CheckAllChildNode( TreeNode node )
         {
             if ( node == null || node.Nodes == null ) return;
 
@@ -638,7 +638,7 @@ namespace ReportPrintWizard.UI
                     nd.Checked = node.Checked;
                 }
 
-                CheckAllChiledNode( nd );
+                CheckAllChildNode( nd );
             }
         }
 

@@ -75,7 +75,7 @@ namespace ReportPrintWizard.Arguments
             if(ret)
             {
                 // The wizard's own XML is read only after the base config loaded.
-                if (!loadConf())
+                if (!LoadWizConf())
                 {
                     ret = false;
                 }
@@ -107,7 +107,7 @@ namespace ReportPrintWizard.Arguments
         /// ノード定義
         private static XNamespace ns = ReportETLConfigure.BomETLConfigure.ns;
         /// <summary>
-        /// These element names must match between loadConf and SaveWizConf, or saved settings will
+        /// These element names must match between LoadWizConf and SaveWizConf, or saved settings will
         /// not load back.
         /// </summary>
         private static XName Root = ns + "Root";
@@ -137,7 +137,7 @@ namespace ReportPrintWizard.Arguments
         /// ウィザード独自のＸＭＬコンフィグの読込
         /// </summary>
         /// <returns></returns>
-        private bool loadConf()
+        private bool LoadWizConf()
         {
             bool ret = true;
             System.Reflection.AssemblyTitleAttribute title = (System.Reflection.AssemblyTitleAttribute)Attribute.GetCustomAttribute(System.Reflection.Assembly.GetExecutingAssembly(), typeof(System.Reflection.AssemblyTitleAttribute));
@@ -224,12 +224,12 @@ namespace ReportPrintWizard.Arguments
                         node = xTop.Elements(PInsID).FirstOrDefault();
                         if (node != null)
                         {
-                            XElement cos = node.Elements(PTargets).FirstOrDefault();
-                            if (cos != null)
+                            XElement targets = node.Elements(PTargets).FirstOrDefault();
+                            if (targets != null)
                             {
-                                if (cos.HasElements)
+                                if (targets.HasElements)
                                 {
-                                    foreach (XElement n in cos.Elements(PTarget))
+                                    foreach (XElement n in targets.Elements(PTarget))
                                     {
                                         // A non-numeric value throws and fails the whole load
                                         // through the catch below. A duplicate ID does the same,
@@ -292,8 +292,8 @@ namespace ReportPrintWizard.Arguments
 
             //落とした帳票の一次保存（設定保存用）
             XElement frTargets = new XElement(PTargets);
-            IEnumerable<string> ll = this.FrxPaths.Select(r => r.Replace(DesignDir + "\\", ""));
-            foreach (string f in ll)
+            IEnumerable<string> relPaths = this.FrxPaths.Select(r => r.Replace(DesignDir + "\\", ""));
+            foreach (string f in relPaths)
             {
                 frTargets.Add(new XElement(PTarget, f));
             }
@@ -307,7 +307,7 @@ namespace ReportPrintWizard.Arguments
             XElement recTargets = new XElement(PTargets);
             if (this.InstanceAll)
             {
-                // -1 is the marker that loadConf reads back as InstanceAll.
+                // -1 is the marker that LoadWizConf reads back as InstanceAll.
                 recTargets.Add(new XElement(PTarget, (-1).ToString()));
             }
             else
@@ -345,7 +345,7 @@ namespace ReportPrintWizard.Arguments
                 using (StreamWriter sw = new StreamWriter(fs, Encoding.GetEncoding(ReportETLConfigure.BomETLConfigure.Encode)))
                 {
                     // The declaration is written by hand because XElement's text omits it. The
-                    // encoding matches the one loadConf reads with.
+                    // encoding matches the one LoadWizConf reads with.
                     sw.WriteLine(ReportETLConfigure.BomETLConfigure.XmlDEC);
                     sw.WriteLine(xDoc);
                 }

@@ -57,17 +57,17 @@ namespace ReportPrintWizard.WizardSequence
         {
             // Six-digit year-month of the output term start (format yyyyMM). It serves as the key
             // for the system info lookup below and as the suffix of every output file name.
-            string filename = Prop.OutputTermS.ToString("yyyyMM");
-            List<SystemBasicInfo> sysBasciList = new List<SystemBasicInfo>();
+            string term = Prop.OutputTermS.ToString("yyyyMM");
+            List<SystemBasicInfo> sysBasicList = new List<SystemBasicInfo>();
             // BasicMethod is only assigned through SetSystemBasicList. Without it no machine names
             // can be resolved, so validation stops with an exception rather than producing names.
             if (this.BasicMethod == null)
             {
                 throw new System.InvalidOperationException("TryGetSystemBasic Property not True");
             }
-            // The delegate fills sysBasciList by ref. If it leaves the list empty, every machine
+            // The delegate fills sysBasicList by ref. If it leaves the list empty, every machine
             // name below falls back to the instance name.
-            if (this.BasicMethod(filename, ref sysBasciList, true))
+            if (this.BasicMethod(term, ref sysBasicList, true))
             {
 
             }
@@ -87,7 +87,7 @@ namespace ReportPrintWizard.WizardSequence
                     var id = row.InstanceId;
                     // Null when the system info has no row for this instance; the machine name
                     // step handles that case.
-                    var data = sysBasciList.Where(r => r.InstanceSetupId.Equals(id)).FirstOrDefault();
+                    var data = sysBasicList.Where(r => r.InstanceSetupId.Equals(id)).FirstOrDefault();
                     //---------------
                     // 出力ファイル名　 
                     //---------------
@@ -119,7 +119,7 @@ namespace ReportPrintWizard.WizardSequence
                     //----------  
                     // 日付追加 
                     //----------
-                    tempFileName = tempFileName + "_" + filename;
+                    tempFileName = tempFileName + "_" + term;
 #region 連番
                     //----------  
                     // 連番 

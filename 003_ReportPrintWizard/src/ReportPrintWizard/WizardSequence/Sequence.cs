@@ -540,7 +540,7 @@ namespace ReportPrintWizard
 
                         if (seq.TryGetTerm)
                         {
-                            seq.SetTermList(new GetTermList(rdb.DbGetTermmList));
+                            seq.SetTermList(new GetTermList(rdb.DbGetTermList));
                         }
 
                         if (seq.TryGetInstance)

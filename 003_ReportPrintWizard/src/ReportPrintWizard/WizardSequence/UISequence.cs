@@ -207,7 +207,7 @@ namespace ReportPrintWizard.WizardSequence
 
                     if (ui.TryGetTerm)
                     {
-                        ui.SetTermList(new GetTermList(this.rdb.DbGetTermmList));
+                        ui.SetTermList(new GetTermList(this.rdb.DbGetTermList));
                     }
 
                     if (ui.TryGetInstance)
@@ -220,7 +220,7 @@ namespace ReportPrintWizard.WizardSequence
 
                     }
 
-                    UISequence tmpui = ui.Run();
+                    UISequence next = ui.Run();
 
                     //キャンセル状態を保持する
                     IsCanceled = ui.IsCanceled;
@@ -228,7 +228,7 @@ namespace ReportPrintWizard.WizardSequence
                     Prop = ui.Prop;
                     loc = ui.Location;
 
-                    ui = tmpui;
+                    ui = next;
                 }
             }
             catch (Exception ex)

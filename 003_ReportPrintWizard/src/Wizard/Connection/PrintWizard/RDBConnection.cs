@@ -19,7 +19,7 @@ namespace Wizard.Connection.PrintWizard
         /// <summary>
         /// Failures are logged and rethrown, so the result is true or an exception.
         /// </summary>
-        public bool DbGetTermmList(ref List<TermDATA> tds)
+        public bool DbGetTermList(ref List<TermDATA> tds)
         {
             bool ret = true;
             try

@@ -436,7 +436,7 @@ namespace ReportPrintWizard.Threading
                 if(!m.Success)
                 {
                     ReportETLConfigure.Log.Logger.Instance.Error(log);
-                    retCode = 2;
+                    retCode = Program.EXE_RETURN_ERROR_OTHER;
                 }
 
                 terminateNum++;

@@ -136,10 +136,10 @@ namespace ReportPrintWizard.UI
             {
                 Wizard.UI.Custom.FolderBrowser fb = new Wizard.UI.Custom.FolderBrowser();
 
-                fb.SetOptionField(1, false);
-                fb.SetOptionField(2, false);
-                fb.SetOptionField(0x00000040, false);
-                fb.SetOptionField(0x00001000, true);
+                fb.SetOptionField((int)Wizard.UI.Custom.Win32API.Shell32.BffStyles.RestrictToFilesystem, false);
+                fb.SetOptionField((int)Wizard.UI.Custom.Win32API.Shell32.BffStyles.RestrictToDomain, false);
+                fb.SetOptionField((int)Wizard.UI.Custom.Win32API.Shell32.BffStyles.NewDialogStyle, false);
+                fb.SetOptionField((int)Wizard.UI.Custom.Win32API.Shell32.BffStyles.BrowseForComputer, true);
                 fb.StartLocation = Wizard.UI.Custom.FolderBrowser.FolderID.NetworkNeighborhood;
 
                 if (fb.ShowDialog() == DialogResult.OK)

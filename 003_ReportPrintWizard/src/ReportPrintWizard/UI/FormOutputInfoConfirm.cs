@@ -41,8 +41,7 @@ namespace ReportPrintWizard.UI
 
             confirmText.Append( Properties.Resources.TITLE_ReportServer );
             confirmText.Append( ": " );
-            // Prop.RDB must be a ConnectionInfo, or this cast throws InvalidCastException.
-            confirmText.Append( ( (ConnectionInfo)Prop.RDB ).Server );
+            confirmText.Append( Prop.RDB.Server );
             confirmText.Append( "\n" );
 
             confirmText.Append( Properties.Resources.TITLE_OutputPeriod );

@@ -97,7 +97,7 @@ namespace ReportPrintWizard.UI
                 // An invalid selection yields an empty list.
                 if (Validation())
                 {
-                    return this.SelectedInstance.Select(r => (string)(r.InstanceName)).ToList();
+                    return this.SelectedInstance.Select(r => r.InstanceName).ToList();
                 }
                 else
                 {
@@ -121,7 +121,7 @@ namespace ReportPrintWizard.UI
             {
                 // Different entries can share an InstanceId. Two such entries both checked block
                 // moving on.
-                List<int> selInstIds = SelectedInstance.Select(r => (int)r.InstanceId).ToList<int>()
+                List<int> selInstIds = SelectedInstance.Select(r => r.InstanceId).ToList<int>()
                     .GroupBy(id => id).Where(id => id.Count() > 1)
                     .Select(group => group.Key).ToList();
 

@@ -59,7 +59,7 @@ namespace ReportPrintWizard.WizardSequence
             {
                 // Reaching a TerminateUI instance is the only thing that ends the loop in
                 // MainUI.Execute.
-                return (this is TerminateUI) ? true : false;
+                return this is TerminateUI;
             }
         }
 

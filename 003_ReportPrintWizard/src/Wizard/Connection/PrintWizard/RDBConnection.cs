@@ -79,7 +79,7 @@ namespace Wizard.Connection.PrintWizard
                 ret = ra.GetTermList(ref tds);
                 if (!ret)
                 {
-                    throw new InvalidOperationException((ra as Accessor).LastErrorMsg);
+                    throw new InvalidOperationException(ra.LastErrorMsg);
                 }
             }
             catch (Exception ex)
@@ -102,7 +102,7 @@ namespace Wizard.Connection.PrintWizard
                 ret = ra.GetInstances(tid, ref bids);
                 if (!ret)
                 {
-                    throw new InvalidOperationException((ra as Accessor).LastErrorMsg);
+                    throw new InvalidOperationException(ra.LastErrorMsg);
                 }
             }
             catch (Exception ex)
@@ -155,7 +155,7 @@ namespace Wizard.Connection.PrintWizard
                 ret = ra.ExecuteRead(SQL.ToString(), getInstanceSystemBasicList, ref outVal);
                 if (!ret)
                 {
-                    throw new InvalidOperationException((ra as Accessor).LastErrorMsg);
+                    throw new InvalidOperationException(ra.LastErrorMsg);
                 }
 
                 // The view may hold several rows per InstanceSetupId, and only one is kept. For

@@ -255,15 +255,13 @@ namespace ReportPrintWizard.Arguments
                         node = xTop.Elements(PReport).FirstOrDefault();
                         if (node != null)
                         {
-                            DbConnectInfo dbcon = new DbConnectInfo(node);
-                            this.RDB = dbcon;
+                            this.RDB = new DbConnectInfo(node);
                         }
                         //extraデータベースアカウント情報
                         node = xTop.Elements(PExtra).FirstOrDefault();
                         if (node != null)
                         {
-                            DbConnectInfo dbcon = new DbConnectInfo(node);
-                            this.EXTDB = dbcon;
+                            this.EXTDB = new DbConnectInfo(node);
                         }
 
                     }

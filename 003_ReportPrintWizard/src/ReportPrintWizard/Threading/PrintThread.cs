@@ -360,7 +360,6 @@ namespace ReportPrintWizard.Threading
         /// </summary>
         protected static void ThreadPost()
         {
-            string ss = string.Empty;
             if (itemCount.Equals(0))
             {
                 isThreadFinished = true;
@@ -443,7 +442,6 @@ namespace ReportPrintWizard.Threading
                 workNum--;
 
                 //終了時毎次イベント用途 帳票出力ごとの通知が不要な場合はNull
-                string ss = string.Empty;
                 if (progCB != null) {
                     ThreadPool.QueueUserWorkItem(progCB, log);
                 } else {

@@ -198,7 +198,6 @@ namespace ReportPrintWizard.UI
             // 終了処理
             string label = Properties.Resources.MsgOutputAborting;
             labelProgress.Text = label;
-            labelProgress.Text = label;
 
             if (thread != null)
             {

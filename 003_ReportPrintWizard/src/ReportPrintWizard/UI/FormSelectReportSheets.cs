@@ -325,8 +325,7 @@ namespace ReportPrintWizard.UI
             // from being appended twice.
             if ( labelNote1.Text.Contains( DesignDir ).Equals( false ) )
             {
-                string message = this.labelNote1.Text;
-                this.labelNote1.Text = message + "\r\n\r\n" + DesignDir;
+                this.labelNote1.Text = this.labelNote1.Text + "\r\n\r\n" + DesignDir;
             }
 
             TreeNode tn = null;

@@ -389,8 +389,7 @@ namespace ReportPrintWizard.WizardSequence
                                 //Xが超える場合はデフォルトで
                                 if (number.Equals(max) && (exists.Contains(filename + ext, eq) || rename.Contains(filename, eq)))
                                 {
-                                    string tmp = eq.SetNo(filename, number);
-                                    filename = tmp;
+                                    filename = eq.SetNo(filename, number);
                                 }
                             }
 
@@ -435,8 +434,7 @@ namespace ReportPrintWizard.WizardSequence
 
         public override bool Validation()
         {
-            bool result = !Prop.FrxPaths.Count.Equals(0);
-            return result;
+            return !Prop.FrxPaths.Count.Equals(0);
         }
     }
 

@@ -196,8 +196,7 @@ namespace ReportPrintWizard.WizardSequence
                         // without any further check against existing names.
                         if (no == max && (list.Contains(tempFileName + ext, comparer) || list2.Contains(tempFileName, comparer)))
                         {
-                            string overname = comparer.SetNo(tempFileName, no);
-                            tempFileName = overname;
+                            tempFileName = comparer.SetNo(tempFileName, no);
                         }
                     }
 #endregion 連番

@@ -88,8 +88,7 @@ namespace ReportPrintWizard
                 {
                     // An empty id maps to Int32.MinValue as a not-set marker. Non-numeric text
                     // makes Int32.Parse throw FormatException.
-                    int r = string.IsNullOrEmpty(instance_setup_id)? Int32.MinValue :Int32.Parse(instance_setup_id);
-                    return r;
+                    return string.IsNullOrEmpty(instance_setup_id)? Int32.MinValue :Int32.Parse(instance_setup_id);
                 }
             }
             /// <summary>
@@ -106,8 +105,7 @@ namespace ReportPrintWizard
                 {
                     // Empty text maps to DateTime.MinValue. Otherwise the string is parsed with
                     // the current culture, and unreadable text throws FormatException.
-                    DateTime r = string.IsNullOrEmpty(archive_time) ? DateTime.MinValue : DateTime.Parse(archive_time);
-                    return r;
+                    return string.IsNullOrEmpty(archive_time) ? DateTime.MinValue : DateTime.Parse(archive_time);
                 }
             }
             public string instance_name { get; set; }

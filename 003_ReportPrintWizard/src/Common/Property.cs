@@ -141,8 +141,8 @@ namespace Common
         }
 
         /// <summary>
-        /// Always returns true; cmd is left unchanged only if the inner call fails, which it does
-        /// not in the shown code.
+        /// Always returns true; cmd is left unchanged only if the inner call fails, which it never
+        /// does.
         /// </summary>
         public bool ToPrinterCommandLine(ref string cmd,  int iid = 0)
         {

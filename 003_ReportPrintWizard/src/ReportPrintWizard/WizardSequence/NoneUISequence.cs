@@ -321,7 +321,7 @@ namespace ReportPrintWizard.WizardSequence
                             }
 
                             // The period suffix is added after the placeholders are filled, so a
-                            // rule of "{inst}" gives "HOST_SQL_01_202403".
+                            // rule of "<instance>" gives "HOST_SQL_01_202403".
                             filename = filename + "_" + term;
                             FileNameComparer eq = new FileNameComparer();
 
@@ -522,7 +522,7 @@ namespace ReportPrintWizard.WizardSequence
             Logger.Instance.Debug("");
 
             Next = new Terminate();
-            // TryDiscon asks the runner to supply the disconnect delegate for this step.
+            // TryDiscon asks the runner to disconnect right after this step's Run.
             TryDiscon = true;
         }
 

@@ -6,7 +6,7 @@ using System.Drawing;
 namespace ReportPrintWizard.WizardSequence
 {
     /// <summary>
-    /// Fourth wizard step: shows the collected settings before the export runs.
+    /// Confirmation step: shows the collected settings before the export runs.
     /// </summary>
     public class OutputInfoConfirmUI : UISequence
     {

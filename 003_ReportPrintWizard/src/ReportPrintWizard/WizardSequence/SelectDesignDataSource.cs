@@ -6,7 +6,7 @@ using ReportETLConfigure.Log;
 namespace ReportPrintWizard.WizardSequence
 {
     /// <summary>
-    /// Third wizard step: edits the EXTDB setting and never blocks moving forward.
+    /// Design data source step: edits the EXTDB setting and never blocks moving forward.
     /// </summary>
     public class SelectDesignDataSource : UISequence
     {

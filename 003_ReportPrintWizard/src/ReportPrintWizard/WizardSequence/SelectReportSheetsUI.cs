@@ -7,7 +7,7 @@ using System.Drawing;
 namespace ReportPrintWizard.WizardSequence
 {
     /// <summary>
-    /// Second wizard step: collects the ordered list of report design paths and the aggregate flag.
+    /// Design selection step: collects the ordered list of report design paths and the aggregate flag.
     /// </summary>
     public class SelectReportSheetsUI : UISequence
     {

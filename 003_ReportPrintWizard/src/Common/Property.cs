@@ -144,12 +144,12 @@ namespace Common
         /// Always returns true; cmd is left unchanged only if the inner call fails, which it never
         /// does.
         /// </summary>
-        public bool ToPrinterCommandLine(ref string cmd,  int iid = 0)
+        public bool ToPrinterCommandLine(ref string cmd,  int index = 0)
         {
             bool ret = true;
 
             CommandLine cms = new CommandLine();
-            if (ToPrinterCommandLine(ref cms, iid))
+            if (ToPrinterCommandLine(ref cms, index))
             {
                 cmd = cms.CreateCommandLine();
             }
